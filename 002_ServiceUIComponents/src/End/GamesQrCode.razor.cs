@@ -1,0 +1,53 @@
+using draveza.model;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.Logging;
+using System.Threading.Tasks;
+
+namespace ServiceUI.Components.End
+{
+	/// <summary>
+	/// Skip handler for the game step. Skipping records the customer's opt-in as declined before
+	/// moving on.
+	/// </summary>
+	public class GamesQrCodeBase : ServiceUIComponentBase
+	{
+		[Inject]
+		private ILogger<GamesQrCodeBase> Logger { get; set; }
+
+		protected Task Ignore()
+		{
+			// Clicks that arrive while IsLoading is set are ignored.
+			if (!IsLoading)
+			{
+				try
+				{
+					IsLoading = true;
+					Logger.LogInformation("User click on: Ignore Games");
+					Logger.LogInformation("End Games");
+					{
+						Context.CurrentTransaction.Optin = new OptinType()
+						{
+							Accepted = false
+						};
+					}
+
+					return NavigateToNextStep("Next");
+				}
+				catch (System.Exception e)
+				{
+					Logger.LogError(e, "Unable to ignore Games ");
+
+					GoToUnavailable("Ignore");
+				}
+				finally
+				{
+					// Runs when the navigation task is returned, not when it finishes.
+					IsLoading = false;
+				}
+
+			}
+
+			return Task.CompletedTask;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace ServiceUI.Configuration
+{
+    /// <summary>
+    /// Bound from "Grpc:Hardware"; an empty Host and Port 0 mean the section is missing.
+    /// </summary>
+    public class HardwareClientConfiguration
+    {
+        public string Host { get; set; } = string.Empty;
+        public int Port { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Text.Json.Serialization;
+
+namespace draveza.model.Payment
+{
+    [JsonConverter(typeof(JsonStringEnumConverter))]
+    public enum EPaymentStatus
+    {
+        /// <summary>
+        /// None is 0, so an unset EPaymentStatus reads as None.
+        /// </summary>
+        None,
+        Initialized,
+        Opened,
+        Closed,
+        Suspended,
+        Error
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+
+namespace draveza.model.Telemetry
+{
+    public class ActionData
+    {
+        public string ActionId { get; set; }
+        public ActionType ActionType { get; set; }
+        public string MachineName { get; set; }
+        public string JsonParameters { get; set; }
+        public string MassActionId { get; set; }
+        public int NbRetriesLeft { get; set; }
+        public bool IsLiveAction { get; set; }
+        public DateTime ExecutionDate { get; set; }
+
+        /// <summary>
+        /// The parameter order differs from the property order, because massActionId comes second.
+        /// ExecutionDate is not set here and stays DateTime.MinValue until it is assigned.
+        /// </summary>
+        public ActionData(string actionId, string massActionId, ActionType actionType, string machineName, string jsonParameters, int nbRetriesLeft, bool isLiveAction)
+        {
+            ActionId = actionId;
+            MassActionId = massActionId;
+            ActionType = actionType;
+            MachineName = machineName;
+            JsonParameters = jsonParameters;
+            NbRetriesLeft = nbRetriesLeft;
+            IsLiveAction = isLiveAction;
+        }
+    }
+}
