@@ -15,7 +15,7 @@ namespace draveza.toolkit
         /// <returns>A task boolean = true if successfull.</returns>
         Task<bool> Save();
         /// <summary>
-        /// Evaluated at call time. ProgramsAccess treats any result other than Yes as off-peak.
+        /// Evaluated at call time. ProgramsAccess treats any result other than Peak as off-peak.
         /// </summary>
         PeakHour CheckPeakHourNow();
         #endregion

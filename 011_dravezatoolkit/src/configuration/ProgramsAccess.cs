@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using draveza.model;
 using draveza.model.configuration;
 using draveza.model.configuration.Machines;
+using ProgramsConfiguration = draveza.model.configuration.ProgramsConfiguration;
 
 namespace draveza.toolkit.configuration
 {
@@ -21,11 +22,11 @@ namespace draveza.toolkit.configuration
 
         public string GetCurrentProgramsFile()
         {            
-            // Any state other than Yes, including unknown values, uses the off-peak file.
+            // Any state other than Peak, including unknown values, uses the off-peak file.
             return PeakHours.CheckPeakHourNow() switch
             {
-                PeakHour.Yes => GetPeakHourFile(),
-                PeakHour.No => GetOffPeakHourFile(),
+                PeakHour.Peak => GetPeakHourFile(),
+                PeakHour.OffPeak => GetOffPeakHourFile(),
                 _ => GetOffPeakHourFile(),
             };
         }

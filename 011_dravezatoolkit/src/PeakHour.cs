@@ -1,0 +1,11 @@
+namespace draveza.toolkit
+{
+    /// <summary>
+    /// Result of <see cref="IPeakHours.CheckPeakHourNow"/>.
+    /// </summary>
+    public enum PeakHour
+    {
+        OffPeak,
+        Peak
+    }
+}
