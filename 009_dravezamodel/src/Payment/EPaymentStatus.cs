@@ -13,6 +13,10 @@ namespace draveza.model.Payment
         Opened,
         Closed,
         Suspended,
-        Error
+        Error,
+        /// <summary>
+        /// The payment service cannot be reached, or says it is unavailable.
+        /// </summary>
+        Unavailable
     }
 }

@@ -3,7 +3,7 @@ using draveza.model.SuperIo;
 using draveza.service.client;
 using Draveza.Protos.CustomTypes;
 using Draveza.Services;
-using Draveza.Services.ServiceSuperIo;
+using static Draveza.Services.ServiceSuperIo;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Threading;

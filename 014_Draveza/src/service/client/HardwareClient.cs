@@ -2,7 +2,7 @@ using Google.Protobuf.WellKnownTypes;
 using Grpc.Core;
 using draveza.model;
 using Draveza.Services;
-using Draveza.Services.ServiceHardware;
+using static Draveza.Services.ServiceHardware;
 using NLog;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using Google.Protobuf.Collections;
 using Google.Protobuf.WellKnownTypes;
 using Draveza.Protos.CustomTypes;
 using Draveza.Services;
-using Draveza.Services.ServiceHotfolder;
+using static Draveza.Services.ServiceHotfolder;
 using NLog;
 using System;
 using System.Threading;

@@ -18,7 +18,7 @@ namespace draveza.service.client
     /// <summary>
     /// Telemetry service client declaration.
     /// </summary>
-    public interface ITelemetryClient : IDravezaServiceClient
+    public interface ITelemetryClient : IDravezaServiceClient, draveza.toolkit.controllers.IBoController
     {
         /*-------------------------------------------------------------------------------*/
         /// <summary>

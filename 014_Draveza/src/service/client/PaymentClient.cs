@@ -7,7 +7,6 @@ using Grpc.Net.Client;
 using Grpc.Core;
 using Google.Protobuf.WellKnownTypes;
 using Draveza.Services;
-using draveza.Protos.CustomTypes;
 using draveza.toolkit;
 using draveza.toolkit.configuration;
 using NLog;
@@ -561,7 +560,7 @@ namespace draveza.service.client
         /// <param name="paymentType"></param>
         /// <param name="token"></param>
         /// <returns>(0,0) if failed in case of error</returns>
-        public async Task<(decimal Min, decimal Max)> GetMinMaxAmount(draveza.model.Payment.EPaymentType paymentType, CancellationToken token = default)
+        public async Task<(decimal minAmount, decimal maxAmount)> GetMinMaxAmount(draveza.model.Payment.EPaymentType paymentType, CancellationToken token = default)
         {
             if (!await CheckConnection(token))
             {
@@ -575,7 +574,7 @@ namespace draveza.service.client
 
                 var message = new PaymentType
                 {
-                    PaymentType_ = paymentType
+                    PaymentType_ = paymentType.ToProto()
                 };
 
                 var result = await _client.GetMinMaxAmountAsync(message, cancellationToken: token);
@@ -612,7 +611,7 @@ namespace draveza.service.client
 
                 _logger.Info($"GetStatus = {result.Status}");
 
-                return result.Status;
+                return result.Status.ToModel();
             }
             catch (Exception ex)
             {
@@ -637,7 +636,7 @@ namespace draveza.service.client
             {
                 var message = new PaymentInternetNeededMessage
                 {
-                    PaymentType = paymentType
+                    PaymentType = paymentType.ToProto()
                 };
 
                 // false is also returned when the call fails, so "no internet needed" and failure
@@ -753,7 +752,7 @@ namespace draveza.service.client
 
             try
             {
-                res = (await _client.GetCounterValueAsync(new PaymentTypeMessage() { PaymentType = paymentType }, cancellationToken: token)).Data;
+                res = (await _client.GetCounterValueAsync(new PaymentTypeMessage() { PaymentType = paymentType.ToProto() }, cancellationToken: token)).Data;
             }
             catch (Exception ex)
             {
@@ -784,7 +783,7 @@ namespace draveza.service.client
 
             try
             {
-                var setCounterMessage = new SetCounterMessage(){ PaymentType = paymentType, Amount = value };
+                var setCounterMessage = new SetCounterMessage(){ PaymentType = paymentType.ToProto(), Amount = value };
                 PaymentBoolMessage result = await _client.SetCounterValueAsync(setCounterMessage, cancellationToken: token);
                 res = result.Data;
             }
@@ -911,7 +910,7 @@ namespace draveza.service.client
             {
                 // Each model value is added as ProtoEPaymentType in the given order, with
                 // duplicates kept.
-                list.Add(paytype);
+                list.Add(paytype.ToProto());
             }
             return list;
         }
@@ -968,7 +967,7 @@ namespace draveza.service.client
                     {
                         _logger.Trace("StatusChanged : {Status}", response.Status);
 
-                        OnStatusChangedEvent?.Invoke(status: response.Status);
+                        OnStatusChangedEvent?.Invoke(status: response.Status.ToModel());
 
                         if (status.StatusCode == StatusCode.Cancelled || status.StatusCode == StatusCode.OK ||
                             status.StatusCode == StatusCode.Unavailable)
@@ -1003,7 +1002,7 @@ namespace draveza.service.client
                 {
                     // Amount is converted to decimal before being handed on. Handlers run on a
                     // thread-pool thread.
-                    OnMoneyInsertedEvent?.Invoke(paymentType: response.PaymentType, deviceId: response.DeviceId, amount: (decimal)response.Amount);
+                    OnMoneyInsertedEvent?.Invoke(paymentType: response.PaymentType.ToModel(), deviceId: response.DeviceId, amount: (decimal)response.Amount);
                 }
             });
         }
@@ -1020,7 +1019,7 @@ namespace draveza.service.client
 
                 await foreach (var response in stream.AsAsyncEnumerable(t))
                 {
-                    OnMessageReceivedEvent?.Invoke(paymentType: response.PaymentType, deviceId: response.DeviceId, message: response.Message);
+                    OnMessageReceivedEvent?.Invoke(paymentType: response.PaymentType.ToModel(), deviceId: response.DeviceId, message: response.Message);
                 }
             });
         }
@@ -1038,7 +1037,7 @@ namespace draveza.service.client
 
                 await foreach (var response in stream.AsAsyncEnumerable(t))
                 {
-                    OnPaymentRefusedEvent?.Invoke(paymentType: response.PaymentType, deviceId: response.DeviceId);
+                    OnPaymentRefusedEvent?.Invoke(paymentType: response.PaymentType.ToModel(), deviceId: response.DeviceId);
                 }
             });
         }

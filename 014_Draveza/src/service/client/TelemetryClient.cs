@@ -1,4 +1,5 @@
 using Draveza.Services;
+using Grpc.Core;
 using Google.Protobuf.WellKnownTypes;
 using Grpc.Net.Client;
 using draveza.model.Telemetry;
@@ -11,8 +12,6 @@ using System.Text.Json;
 namespace draveza.service.client
 {
     public record RemoteOrderCreatedEventArgs (RemoteOrder Order);
-    
-    public delegate void OnRemoteOrderCreated(object sender, RemoteOrderCreatedEventArgs e);
 
     /// <summary>
     /// Client for the telemetry service. Besides unary calls, it keeps a server stream that raises

@@ -2,7 +2,7 @@ using Google.Protobuf.WellKnownTypes;
 using Grpc.Core;
 using draveza.service.client;
 using Draveza.Protos.CustomTypes;
-using Draveza.Services.ServiceLifeCycleManager;
+using static Draveza.Services.ServiceLifeCycleManager;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;

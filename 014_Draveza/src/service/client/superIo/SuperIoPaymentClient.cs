@@ -4,14 +4,14 @@ using draveza.toolkit.Notifier;
 using Draveza.Protos.CustomTypes;
 using draveza.service.client;
 using Draveza.Services;
-using Draveza.Services.SuperIoPayment;
+using static Draveza.Services.SuperIoPayment;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Concurrent;
 using System.Threading;
 using System.Threading.Tasks;
-using MoneyInsertedEvent = draveza.service.client.MoneyInsertedEvent;
-using PaymentRefusedEvent = draveza.service.client.PaymentRefusedEvent;
+using MoneyInsertedEvent = draveza.service.client.superIo.MoneyInsertedEvent;
+using PaymentRefusedEvent = draveza.service.client.superIo.PaymentRefusedEvent;
 
 namespace draveza.service.client.superIo
 {
