@@ -25,7 +25,13 @@ namespace draveza.model
         /// Other, with a single program (parking, vending ...)
         /// </summary>
         [EnumMember(Value = "Other")]
-        Other
+        Other,
+
+        /// <summary>
+        /// Bottle blower
+        /// </summary>
+        [EnumMember(Value = "BottleBlower")]
+        BottleBlower
     }
 
 }

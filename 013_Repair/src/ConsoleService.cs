@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using draveza.model;
 using draveza.model.configuration;
 using draveza.model.configuration.Machines;
+using ProgramsConfiguration = draveza.model.configuration.ProgramsConfiguration;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
