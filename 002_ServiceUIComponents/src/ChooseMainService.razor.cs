@@ -20,10 +20,8 @@ using Microsoft.Extensions.Options;
 
 using Newtonsoft.Json;
 
-using ServiceUI.Components.Customer;
 using ServiceUI.Components.Shared;
 using ServiceUI.Models;
-using ServiceUI.Models.Audit;
 using ServiceUI.Models.Configuration;
 using ServiceUI.Services;
 using ServiceUI.Services.Clients;
@@ -242,7 +240,7 @@ namespace ServiceUI.Components
 		{
 			if (e.Key.Equals("Control"))
 			{
-				var pay = EPaymentType.Card;
+				var pay = EPaymentType.CreditCard;
 
 				Logger.LogInformation("{Key} key pressed : payment by {Type}", e.Key, pay);
 
@@ -275,9 +273,9 @@ namespace ServiceUI.Components
 
 				// && binds tighter than ||, so each service type is checked against its own
 				// availability flag.
-				if (type is ServiceType.Dryer && IsAnyDryerAvailable || type is ServiceType.Washer && IsAnyWasherAvailable)
+				if (type is ServiceType.Dry && IsAnyDryerAvailable || type is ServiceType.Wash && IsAnyWasherAvailable)
 				{
-					var machineType= type == ServiceType.Dryer ? MachineType.Dryer : MachineType.Washer;
+					var machineType= type == ServiceType.Dry ? MachineType.Dryer : MachineType.Washer;
 					if (Context.Machines == null)
 					{
 						Context.Machines = new List<MachineUI>();
@@ -291,7 +289,7 @@ namespace ServiceUI.Components
 					ScopedGUIService.WorkflowTotalStepsNb = GetTotalStepNb(machineType);
 					Logger.LogInformation("User click on: {Type}", type);
 
-					if (type is ServiceType.Washer) {
+					if (type is ServiceType.Wash) {
 						await HardwareCheckerIntervalController.AllowTrackingAllMachines();
 					} else {
 						await HardwareCheckerIntervalController.ResetTrackingOnlyRunningMachines();
@@ -530,7 +528,7 @@ namespace ServiceUI.Components
                             if (!machine.IsDisabled && !machine.IsInError && machine.Reservation.ReservationEndDateTime < DateTime.Now)
                             {
                                 if (CurrentTechCleaningCycleParser.Data.CurrentTechCleaningCycles.FirstOrDefault(x =>
-                                    x.Type == TechCleaningCycleEnum.Machine &&
+                                    x.Type == TechCleaningCycleEnum.CleanCycle &&
                                     x.MachineId == machine.Id &&
                                     (x.Time.AddMinutes(Consts.CleanCycleDuration)) > DateTime.Now) == null)
                                 {

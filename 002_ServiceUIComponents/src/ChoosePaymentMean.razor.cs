@@ -144,7 +144,7 @@ namespace ServiceUI.Components
                     );
                 }
 
-                var currency = paymentTypes.FirstOrDefault(p => p.DisplayedType == EPaymentType.Currency);
+                var currency = paymentTypes.FirstOrDefault(p => p.DisplayedType == EPaymentType.Bill);
                 var coin = paymentTypes.FirstOrDefault(p => p.DisplayedType == EPaymentType.Coin);
                 // Coin is folded into the Currency group so one button covers notes and coins.
                 // Coin stays a separate group only when no Currency device exists.
@@ -165,10 +165,10 @@ namespace ServiceUI.Components
                 var fromPaymentPage = lastUri.EndsWith(step);
 
                 var freeCycle = false;
-                // The none type in the basket marks a free cycle. It is cleared so the validation
+                // The Free type in the basket marks a free cycle. It is cleared so the validation
                 // below adds it back as the only selected type.
                 if (Basket.PaymentTypes != null &&
-                    Basket.PaymentTypes.Contains(EPaymentType.none))
+                    Basket.PaymentTypes.Contains(EPaymentType.Free))
                 {
                     freeCycle = true;
                     Basket.PaymentTypes.Clear();
@@ -183,8 +183,8 @@ namespace ServiceUI.Components
                     Logger.LogInformation("Free cycle, ignoring payment mean choice");
                     var noPayment = new PaymentTypesGroup
                     {
-                        Types = new List<EPaymentType> { EPaymentType.none },
-                        DisplayedType = EPaymentType.none
+                        Types = new List<EPaymentType> { EPaymentType.Free },
+                        DisplayedType = EPaymentType.Free
                     };
                     await ValidatePaymentMean(noPayment);
                     ScopedGuiService.HideBackButton = true;
@@ -250,8 +250,8 @@ namespace ServiceUI.Components
             {
                 var noPayment = new PaymentTypesGroup
                 {
-                    Types = new List<EPaymentType> { EPaymentType.none },
-                    DisplayedType = EPaymentType.none
+                    Types = new List<EPaymentType> { EPaymentType.Free },
+                    DisplayedType = EPaymentType.Free
                 };
                 Logger.LogInformation("{Key} key pressed : payment by {Type}", e.Key, noPayment.DisplayedType);
                 return ValidatePaymentMean(noPayment);
@@ -270,7 +270,7 @@ namespace ServiceUI.Components
                 // Money is already inserted and card was not yet chosen. The first call only shows
                 // the money-loss warning. A forced call, after the user accepts, closes the cash
                 // session before switching to card.
-                if (!Basket.PaymentTypes.Contains(EPaymentType.Card) && Context.AvailableAmount > 0)
+                if (!Basket.PaymentTypes.Contains(EPaymentType.CreditCard) && Context.AvailableAmount > 0)
                 {
                     if (!force)
                     {
@@ -294,7 +294,7 @@ namespace ServiceUI.Components
                                 return;
                             }
 
-                            Context.PaymentStatus = EPaymentStatus.Ready;
+                            Context.PaymentStatus = EPaymentStatus.Closed;
                         }
                         catch (Exception ex)
                         {
@@ -304,12 +304,12 @@ namespace ServiceUI.Components
                 }
 
                 // This guard keeps Card from being added twice when the button is pressed again.
-                if (!Basket.PaymentTypes.Contains(EPaymentType.Card))
+                if (!Basket.PaymentTypes.Contains(EPaymentType.CreditCard))
                 {
-                    Basket.PaymentTypes.Add(EPaymentType.Card);
-                    if (!Context.SelectedPaymentTypes.Contains(EPaymentType.Card))
+                    Basket.PaymentTypes.Add(EPaymentType.CreditCard);
+                    if (!Context.SelectedPaymentTypes.Contains(EPaymentType.CreditCard))
                     {
-                        Context.SelectedPaymentTypes.Add(EPaymentType.Card);
+                        Context.SelectedPaymentTypes.Add(EPaymentType.CreditCard);
                     }
                 }
 
@@ -333,8 +333,8 @@ namespace ServiceUI.Components
             {
                 var noPayment = new PaymentTypesGroup
                 {
-                    Types = new List<EPaymentType> { EPaymentType.none },
-                    DisplayedType = EPaymentType.none
+                    Types = new List<EPaymentType> { EPaymentType.Free },
+                    DisplayedType = EPaymentType.Free
                 };
                 Logger.LogInformation("Right click : payment by {Type}", noPayment.DisplayedType);
                 return ValidatePaymentMean(noPayment);
@@ -368,7 +368,7 @@ namespace ServiceUI.Components
                     string.Join(",", types.Types), filteredTypes);
 
                 //none type is not handled by the payment service, so we add it to the available list when nothing is due
-                var none = EPaymentType.none;
+                var none = EPaymentType.Free;
                 // The none type passes the filter only when nothing is due, unless the payment
                 // service itself lists it as available.
                 if (types.Types.Contains(none) && !filteredTypes.Contains(none) && IsNothingDue())
@@ -390,7 +390,7 @@ namespace ServiceUI.Components
                 {
                     Logger.LogInformation("User validate payment types {Type}", filteredTypes);
                     
-                    if (filteredTypes.Contains(EPaymentType.Card))
+                    if (filteredTypes.Contains(EPaymentType.CreditCard))
                     {
                         // Card is refused while cash is inserted. The user is shown the money-loss
                         // warning instead.
@@ -424,9 +424,10 @@ namespace ServiceUI.Components
                     // sends the user to the unavailable page.
                     var validPaymentStatus = new List<EPaymentStatus>
                     {
-                        EPaymentStatus.Ready,
-                        EPaymentStatus.Opened,
-                        EPaymentStatus.PendingOpening
+                        EPaymentStatus.None,
+                        EPaymentStatus.Initialized,
+                        EPaymentStatus.Closed,
+                        EPaymentStatus.Opened
                     };
                     if (validPaymentStatus.Contains(Context.PaymentStatus))
                     {

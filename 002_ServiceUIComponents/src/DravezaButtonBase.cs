@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Logging;
+using ServiceUI.Components.Shared;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -128,7 +128,7 @@ namespace ServiceUI.Components
         {
             bool res = false;
             //if the dryer is in the state cycle started we go directly to the next page.
-            if (Basket.Machine.Info.DriverType == DriverType.SmartElectrolux)
+            if (Basket.Machine.Info.DriverType == DriverType.Electrolux)
             {
                 var availableTime = await HardwareClient.GetDryerAvailableRemainingTime(Basket.Machine.Id);
                 // Machine info is fetched only below this remaining time, so the extra hardware
@@ -137,7 +137,7 @@ namespace ServiceUI.Components
                 {
                     HardwareInfo info = await HardwareClient.GetMachineInfos(Basket.Machine.Id);
                     // Missing info counts as no started cycle.
-                    if (info?.Status == HardwareStatus.CycleStarted)
+                    if (info?.Status == HardwareStatus.Busy)
                     {
                         res = true;
                         var lastUri = NavigationHelper.LastUri;

@@ -157,7 +157,7 @@ namespace ServiceUI.Components
                 TechCleaningCycleEnum type =
                     (!this.IsTechnicianCycle.HasValue || !this.IsTechnicianCycle.Value)
                         ? TechCleaningCycleEnum.CleanCycle
-                        : TechCleaningCycleEnum.Technician;
+                        : TechCleaningCycleEnum.TechnicianCycle;
 
                 CurrentTechCleaningCycleModel model =
                     parserData.CurrentTechCleaningCycles.FirstOrDefault(x =>
@@ -232,7 +232,7 @@ namespace ServiceUI.Components
 
                 ParseParams();
 
-                Context.CurrentTransaction.Status = ExitStatus.Operational;
+                Context.CurrentTransaction.Status = ExitStatus.Success;
 
                 await CheckDoorStateAsync();
 

@@ -673,9 +673,9 @@ namespace ServiceUI.Components
             {
                 Context.PaymentStatus = await PaymentClient.GetStatus();
 
-                // Only Unknown and Waiting count as idle. Any other status closes the session and
+                // Only None and Closed count as idle. Any other status closes the session and
                 // re-reads the status. A failed close is logged but not retried.
-                var waitedStatus = new[] { EPaymentStatus.Unknown, EPaymentStatus.Waiting };
+                var waitedStatus = new[] { EPaymentStatus.None, EPaymentStatus.Closed };
                 if (!Context.PaymentStatus.In(waitedStatus))
                 {
                     Logger.LogInformation("Invalid payment status {Status}, should be {Waited}. Trying to close current session", Context.PaymentStatus, waitedStatus);
@@ -702,12 +702,12 @@ namespace ServiceUI.Components
         {
             if (e.Key.Equals("Control"))
             {
-                var type = EPaymentType.Cash;
-                Logger.LogInformation("{Key} key pressed : payment by {Type}", e.Key, type);
-                // Cash becomes the only payment type before the simulated tap. The tap goes
-                // through the same semaphore as a real one.
+                var types = new[] { EPaymentType.Coin, EPaymentType.Bill };
+                Logger.LogInformation("{Key} key pressed : payment by {Type}", e.Key, types);
+                // Cash (coins and bills) becomes the only payment type before the simulated tap.
+                // The tap goes through the same semaphore as a real one.
                 Basket.PaymentTypes.Clear();
-                Basket.PaymentTypes.Add(type);
+                Basket.PaymentTypes.AddRange(types);
                 await OnTouch();
             }
             else

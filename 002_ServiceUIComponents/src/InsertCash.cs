@@ -1,6 +1,5 @@
 using draveza.model;
 using draveza.model.Payment;
-using DravezaComponentsLib.Kiosk.Node.Context;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Logging;
@@ -42,12 +41,12 @@ namespace ServiceUI.Components
                 builder.CloseElement();
             }
 
-            if (!Basket.PaymentTypes.Contains(EPaymentType.Banknote))
+            if (!Basket.PaymentTypes.Contains(EPaymentType.Bill))
             {
                 builder.OpenElement(10, "span");
                 builder.AddAttribute(11, "class", "fit-text");
                 builder.AddAttribute(12, CssScope);
-                builder.AddContent(13, GetString("choosepaymentmean." + EPaymentType.Banknote.ToString().ToLowerInvariant()) + ": " + GetString("choosepaymentmean.unavailable"));
+                builder.AddContent(13, GetString("choosepaymentmean." + EPaymentType.Bill.ToString().ToLowerInvariant()) + ": " + GetString("choosepaymentmean.unavailable"));
                 builder.CloseElement();
             }
 

@@ -1,6 +1,5 @@
 using draveza.model;
 using draveza.model.Payment;
-using DravezaComponentsLib.Kiosk.Node.Context;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Logging;

@@ -1,5 +1,4 @@
 using draveza.model;
-using DravezaComponentsLib.Kiosk.Node.Context;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Logging;

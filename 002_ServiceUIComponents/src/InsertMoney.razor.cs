@@ -12,7 +12,7 @@ namespace ServiceUI.Components
         {
             get
             {
-                return Basket.PaymentTypes.Any(t => t == EPaymentType.Coins || t == EPaymentType.Cash);
+                return Basket.PaymentTypes.Any(t => t == EPaymentType.Coin || t == EPaymentType.Bill);
             }
         }
 

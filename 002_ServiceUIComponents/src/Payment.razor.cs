@@ -10,7 +10,6 @@ using draveza.toolkit.configuration;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Logging;
-using ServiceUI.Components.Base;
 using ServiceUI.Models.Configuration;
 using ServiceUI.Services;
 using ServiceUI.Services.Clients;
@@ -30,7 +29,7 @@ namespace ServiceUI.Components
         protected IList<Models.Payment.PaymentMeanVM> PaymentMeanVMs { get; } = new List<Models.Payment.PaymentMeanVM>();
         private readonly SemaphoreSlim _lock = new SemaphoreSlim(1);
         public bool PayeWithReceipt { get; set; }
-        protected bool IsCash => Basket.PaymentTypes.Any(t => t == EPaymentType.BILL || t == EPaymentType.COIN);
+        protected bool IsCash => Basket.PaymentTypes.Any(t => t == EPaymentType.Bill || t == EPaymentType.Coin);
         protected decimal basketAmount = 0;
         protected decimal dueAmount = 0;
         protected bool PromoCodeAdded = false;
@@ -161,7 +160,7 @@ namespace ServiceUI.Components
                     ConfigureCashAcceptedList();
 
                     var hasFreePayment = Basket.PaymentTypes != null &&
-                                         Basket.PaymentTypes.Contains(EPaymentType.FREE);
+                                         Basket.PaymentTypes.Contains(EPaymentType.Free);
                     if (basketAmount <= 0 || hasFreePayment)
                     {
                         Logger.LogInformation("Free payment mode activated, beginning payment");
@@ -206,7 +205,7 @@ namespace ServiceUI.Components
             try
             {
                 var currentStatus = await PaymentClient.GetStatus();
-                var possibleStatus = new List<EPaymentStatus> { EPaymentStatus.COMPLETED, EPaymentStatus.SUSPENDED };
+                var possibleStatus = new List<EPaymentStatus> { EPaymentStatus.Opened, EPaymentStatus.Suspended };
                 if (possibleStatus.Contains(currentStatus))
                 {
                     await EndPaymentError(paymentType, deviceId);
@@ -237,7 +236,7 @@ namespace ServiceUI.Components
                 return;
             }
 
-            Context.PaymentStatus = EPaymentStatus.NEW;
+            Context.PaymentStatus = EPaymentStatus.None;
             IsPaymentRefused = true;
             ScopedGUIService.IsPaying = false;
             ScopedGUIService.IsTimeoutEnabled = true;
@@ -253,13 +252,13 @@ namespace ServiceUI.Components
 
             PaymentMeanVMs.Clear();
 
-            if (Basket.PaymentTypes.Contains(EPaymentType.COIN))
+            if (Basket.PaymentTypes.Contains(EPaymentType.Coin))
             {
                 if (moneyConfiguration.ListCoin.Count != 0)
                 {
                     PaymentMeanVMs.Add(new Models.Payment.PaymentMeanVM
                     {
-                        Type = EPaymentType.COIN,
+                        Type = EPaymentType.Coin,
                         AcceptedValue = moneyConfiguration.ListCoin
                     });
                 }
@@ -267,17 +266,17 @@ namespace ServiceUI.Components
                 {
                     PaymentMeanVMs.Add(new Models.Payment.PaymentMeanVM
                     {
-                        Type = EPaymentType.TOKEN,
+                        Type = EPaymentType.Token,
                         AcceptedValue = new List<decimal> { moneyConfiguration.Token.Value }
                     });
                 }
             }
 
-            if (Basket.PaymentTypes.Contains(EPaymentType.BILL) && moneyConfiguration.ListBill.Count != 0)
+            if (Basket.PaymentTypes.Contains(EPaymentType.Bill) && moneyConfiguration.ListBill.Count != 0)
             {
                 PaymentMeanVMs.Add(new Models.Payment.PaymentMeanVM
                 {
-                    Type = EPaymentType.BILL,
+                    Type = EPaymentType.Bill,
                     AcceptedValue = moneyConfiguration.ListBill
                 });
             }
@@ -303,7 +302,7 @@ namespace ServiceUI.Components
                 await RestoreMoneyDetailsAsync();
 
                 if (Context.CurrentTransaction.MoneyDetails.Count <= 0 ||
-                    paymentType != EPaymentType.FREE /* Handle FREE money detail at the end of the method */)
+                    paymentType != EPaymentType.Free /* Handle FREE money detail at the end of the method */)
                 {
                     var moneyDetails =
                         Context.CurrentTransaction.MoneyDetails.Find(m => m.MeanOfPayment == paymentType.ToString());
@@ -433,14 +432,14 @@ namespace ServiceUI.Components
                 Logger.LogDebug("Marlo BeginPaymentAsync 2: Basket addons filtered in {0}ms", stepSw.ElapsedMilliseconds);
 
                 stepSw.Restart();
-                var hasFreePayment = Basket.PaymentTypes != null && Basket.PaymentTypes.Contains(EPaymentType.FREE);
+                var hasFreePayment = Basket.PaymentTypes != null && Basket.PaymentTypes.Contains(EPaymentType.Free);
                 // Si le montant du panier est 0 on valide cette étape
                 if (basketAmount <= 0 || hasFreePayment)
                 {
                     if (!hasFreePayment)
-                        Basket.PaymentTypes.Add(EPaymentType.FREE);
+                        Basket.PaymentTypes.Add(EPaymentType.Free);
                     Logger.LogInformation("Free payment mode activated, moving to next step");
-                    PaymentClient_OnMoneyInsertedEvent(EPaymentType.FREE, EPaymentType.FREE.ToString(), Basket.Amount);
+                    PaymentClient_OnMoneyInsertedEvent(EPaymentType.Free, EPaymentType.Free.ToString(), Basket.Amount);
 
                     return;
                 }
@@ -481,7 +480,7 @@ namespace ServiceUI.Components
                 var paymentsStr = string.Join(',', Basket.PaymentTypes);
                 var lastPaymentsStr = string.Join(',', Context.LastPaymentTypeUsed);
                 // There is suspended session, closing it
-                if (Context.LastPaymentTypeUsed.Count > 0 && Context.PaymentStatus == EPaymentStatus.SUSPENDED)
+                if (Context.LastPaymentTypeUsed.Count > 0 && Context.PaymentStatus == EPaymentStatus.Suspended)
                 {
                     // The suspended session contains payment types that are no longer selected
                     if (Context.LastPaymentTypeUsed.Count != Basket.PaymentTypes.Count
@@ -495,7 +494,7 @@ namespace ServiceUI.Components
                             return;
                         }
 
-                        Context.PaymentStatus = EPaymentStatus.NEW;
+                        Context.PaymentStatus = EPaymentStatus.None;
                         Context.LastPaymentTypeUsed.Clear();
                     }
                 }
@@ -503,10 +502,10 @@ namespace ServiceUI.Components
                 Logger.LogDebug("Marlo BeginPaymentAsync 7: Suspended session checked/closed in {0}ms", stepSw.ElapsedMilliseconds);
 
                 stepSw.Restart();
-                if (!Basket.PaymentTypes.Contains(EPaymentType.FREE))
+                if (!Basket.PaymentTypes.Contains(EPaymentType.Free))
                 {
                     // The payment service is not in a session or session is suspended => we open or resume session
-                    if (Context.PaymentStatus == EPaymentStatus.NEW || Context.PaymentStatus == EPaymentStatus.ABORTED)
+                    if (Context.PaymentStatus == EPaymentStatus.None || Context.PaymentStatus == EPaymentStatus.Closed)
                     {
                         if (!await PaymentClient.OpenSession(basketAmount, Basket.PaymentTypes))
                         {
@@ -517,7 +516,7 @@ namespace ServiceUI.Components
                     
                         Logger.LogInformation($"Payment session correctly opened for type {paymentsStr} for amount {basketAmount:0.00}");
                     }
-                    else if (Context.PaymentStatus == EPaymentStatus.SUSPENDED)
+                    else if (Context.PaymentStatus == EPaymentStatus.Suspended)
                     {
                         if (!await PaymentClient.ResumeSession(dueAmount, Basket.PaymentTypes))
                         {
@@ -530,12 +529,12 @@ namespace ServiceUI.Components
                     }
                     else
                     {
-                        List<EPaymentStatus> possibleStatus = new List<EPaymentStatus>{ EPaymentStatus.NEW, EPaymentStatus.ABORTED, EPaymentStatus.SUSPENDED};
+                        List<EPaymentStatus> possibleStatus = new List<EPaymentStatus>{ EPaymentStatus.None, EPaymentStatus.Closed, EPaymentStatus.Suspended};
                         Logger.LogCritical("Payment status invalid ! current status {Status}, should be {Waited}",Context.PaymentStatus,string.Join(',', possibleStatus));
                         GoToUnavailable();
                     }
 
-                    Context.PaymentStatus = EPaymentStatus.IN_PROGRESS;
+                    Context.PaymentStatus = EPaymentStatus.Opened;
                     Context.LastPaymentTypeUsed = new List<EPaymentType>(Basket.PaymentTypes);
                     stepSw.Stop();
                     Logger.LogDebug("Marlo BeginPaymentAsync 8: Payment session opened/resumed in {0}ms", stepSw.ElapsedMilliseconds);
@@ -543,7 +542,7 @@ namespace ServiceUI.Components
                     stepSw.Restart();
                     var canBeClosed = await PaymentClient.CanSessionBeClosed();
 
-                    if (Basket.PaymentTypes.Contains(EPaymentType.CARD))
+                    if (Basket.PaymentTypes.Contains(EPaymentType.CreditCard))
                     {
                         ScopedGUIService.HideBackButton = true;
                     }
@@ -560,7 +559,7 @@ namespace ServiceUI.Components
                 else
                 {
                     Logger.LogInformation("Free payment mode activated, moving to next step");
-                    PaymentClient_OnMoneyInsertedEvent(EPaymentType.FREE, EPaymentType.FREE.ToString(), Basket.Amount);
+                    PaymentClient_OnMoneyInsertedEvent(EPaymentType.Free, EPaymentType.Free.ToString(), Basket.Amount);
                     await NavigateToNextStep();
                 }
             }
@@ -589,7 +588,7 @@ namespace ServiceUI.Components
                 PaymentClient.OnMoneyInsertedEvent -= PaymentClient_OnMoneyInsertedEvent;
                 PaymentClient.OnPaymentRefusedEvent -= PaymentClient_OnPaymentRefusedEvent;
 
-                if (Context.PaymentStatus == EPaymentStatus.IN_PROGRESS)
+                if (Context.PaymentStatus == EPaymentStatus.Opened)
                 {
                     //if cash, suspend session to manage credit by using other cash payment
                     if (Context.CurrentTransaction.PayedPrice > 0)
@@ -603,7 +602,7 @@ namespace ServiceUI.Components
                         }
                         else
                         {
-                            Context.PaymentStatus = EPaymentStatus.SUSPENDED;
+                            Context.PaymentStatus = EPaymentStatus.Suspended;
                         }
                     }
                     // if no cash, close session
@@ -617,7 +616,7 @@ namespace ServiceUI.Components
                         }
                         else
                         {
-                            Context.PaymentStatus = EPaymentStatus.NEW;
+                            Context.PaymentStatus = EPaymentStatus.None;
                         }
                     }
 
@@ -640,7 +639,7 @@ namespace ServiceUI.Components
         private void UpdateBasketAmount()
         {
             dueAmount = Math.Max(0, Basket.Amount - (Basket.PromotionValue ?? 0));
-            if (!Basket.PaymentTypes.Contains(EPaymentType.CARD))
+            if (!Basket.PaymentTypes.Contains(EPaymentType.CreditCard))
             {
                 if (Context.AvailableAmount > 0)
                 {
@@ -664,7 +663,7 @@ namespace ServiceUI.Components
         private async Task<bool> EndPaymentCompleted()
         {
             var result = false;
-            if (Basket.PaymentTypes.Contains(EPaymentType.FREE))
+            if (Basket.PaymentTypes.Contains(EPaymentType.Free))
             {
                 result = true;
             }
@@ -673,7 +672,7 @@ namespace ServiceUI.Components
                 result = await PaymentClient.SuspendSession();
                 if (result)
                 {
-                    Context.PaymentStatus = EPaymentStatus.SUSPENDED;
+                    Context.PaymentStatus = EPaymentStatus.Suspended;
                     Logger.LogInformation("End payment : payment accepted. Suspending session until end");
                 }
             }
@@ -713,7 +712,7 @@ namespace ServiceUI.Components
             BasketAddons = Basket.Program.AddOns.Where(a => basketAddonChoices.FirstOrDefault(s => s.Choice && s.Name.Equals(a.Name)) != null)
                                                 .OrderBy(a => a.Order).ToList();
             dueAmount = Math.Max(0, Basket.Amount - (Basket.PromotionValue ?? 0));
-            if (!Basket.PaymentTypes.Contains(EPaymentType.CARD))
+            if (!Basket.PaymentTypes.Contains(EPaymentType.CreditCard))
             {
                 if (Context.AvailableAmount > 0)
                 {
@@ -883,7 +882,7 @@ namespace ServiceUI.Components
             // Ctrl for free payment simulating
             if (e.Key.Equals("Control"))
             {
-                var paymentTypes = EPaymentType.FREE;
+                var paymentTypes = EPaymentType.Free;
                 Logger.LogInformation("{Key} key pressed : payment by {Type}", e.Key, paymentTypes);
                 Basket.PaymentTypes.Clear();
                 Basket.PaymentTypes.Add(paymentTypes);

@@ -1,12 +1,9 @@
 using draveza.model;
 using draveza.model.Payment;
-using DravezaComponentsLib.Kiosk.Node.Context;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Logging;
 using ServiceUI.Components.Shared.Common;
-using ServiceUI.Components.Shared.Injections.Contracts;
-using ServiceUI.Services.ServiceReference;
 
 namespace ServiceUI.Components
 {

@@ -2,10 +2,7 @@ using Microsoft.AspNetCore.Components;
 using ServiceUI.Components.Shared;
 using draveza.model.Payment;
 using System;
-using ServiceUI.Helpers;
 using ServiceUI.Models.Order;
-using static draveza.toolkit.StringFormat;
-using ServiceUI.Components.GUIServices;
 
 namespace ServiceUI.Components
 {

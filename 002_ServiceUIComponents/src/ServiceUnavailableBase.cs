@@ -140,7 +140,7 @@ namespace ServiceUI.Components
                 if (Context.CurrentTransaction != null)
                 {
                     Context.CurrentTransaction.DateTime = System.DateTime.Now;
-                    Context.CurrentTransaction.Status = ExitStatus.Crashed;
+                    Context.CurrentTransaction.Status = ExitStatus.Crash;
                     // Money already paid in the crashed sale is carried into AlreadyInsertedAmount
                     // so it is kept for later. Zero or negative amounts are not added.
                     if(Context.CurrentTransaction.PayedPrice>0)
@@ -158,10 +158,10 @@ namespace ServiceUI.Components
                     Context.TypesUsed.Clear();
                     try
                     {
-                        // Idle and SessionClosed are the accepted states. Any other status
+                        // None and Closed are the accepted states. Any other status
                         // triggers a close attempt, and the status is read again whatever that
                         // attempt returns.
-                        List<EPaymentStatus> waitedPaymentStatus = new List<EPaymentStatus> { EPaymentStatus.Idle, EPaymentStatus.SessionClosed };
+                        List<EPaymentStatus> waitedPaymentStatus = new List<EPaymentStatus> { EPaymentStatus.None, EPaymentStatus.Closed };
                         Context.PaymentStatus = await PaymentClient.GetStatus();
                         if (Context.PaymentStatus.In(waitedPaymentStatus.ToArray()) == false)
                         {

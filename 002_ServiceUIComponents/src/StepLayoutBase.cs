@@ -352,7 +352,7 @@ namespace ServiceUI.Components
             {
                 // Only cash and card inserts count as activity. Other payment types leave the
                 // timeout running.
-                if (paymentType == EPaymentType.CASH || paymentType == EPaymentType.CARD)
+                if (paymentType == EPaymentType.Coin || paymentType == EPaymentType.Bill || paymentType == EPaymentType.CreditCard)
                 {
                     if (showTimeoutWarning)
                     {

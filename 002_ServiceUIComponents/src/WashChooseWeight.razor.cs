@@ -6,13 +6,11 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using draveza.model;
 using draveza.model.configuration.Machines;
-using draveza.model.configuration.Prices;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using ServiceUI.Models;
 using ServiceUI.Models.Configuration;
-using ServiceUI.Models.Support;
 using ServiceUI.Services;
 using ServiceUI.Services.Clients;
 using ServiceUI.Services.Configuration.UiConfiguration;
@@ -175,7 +173,7 @@ namespace ServiceUI.Components
                     UiCOnfigurationCleaningCycle = UiCOnfiguration.Value.CleaningCycle;
                     if (CurrentTechCleaningCycleParser.Data != null)
                     {
-                        HashSet<string> restrictedMachineIds = new HashSet<string>(CurrentTechCleaningCycleParser.Data.CurrentTechCleaningCycles.Where(x => (x.Type == TechCleaningCycleEnum.cleaning_cycle && x.Time.AddMinutes(Consts.CleanCycleDuration) > DateTime.Now)).Select(x => x.MachineId).ToList());
+                        HashSet<string> restrictedMachineIds = new HashSet<string>(CurrentTechCleaningCycleParser.Data.CurrentTechCleaningCycles.Where(x => (x.Type == TechCleaningCycleEnum.CleanCycle && x.Time.AddMinutes(Consts.CleanCycleDuration) > DateTime.Now)).Select(x => x.MachineId).ToList());
                         var machineIds = WeightList.SelectMany(x => x.Machines).Select(x => x.Id).ToList();
                         if (restrictedMachineIds.SetEquals(machineIds))
                         {
@@ -533,7 +531,7 @@ namespace ServiceUI.Components
                 cycles.Add(new TechCleaningCycleDetail()
                 {
                     Time = DateTime.Now.ToString(Consts.DateTimeFormat),
-                    Type = TechCleaningCycleEnum.cleaning_cycle,
+                    Type = TechCleaningCycleEnum.CleanCycle,
                     MachineId = machine.Id,
                     MachineType = machine.Type.ToString(),
                     MachineModel = machine.Model
@@ -577,7 +575,7 @@ namespace ServiceUI.Components
                 cycles.Add(new TechCleaningCycleDetail()
                 {
                     Time = DateTime.Now.ToString(Consts.DateTimeFormat),
-                    Type = TechCleaningCycleEnum.technician_cycle,
+                    Type = TechCleaningCycleEnum.TechnicianCycle,
                     MachineId = machine.Id,
                     MachineType = machine.Type.ToString(),
                     MachineModel = machine.Model

@@ -5,7 +5,6 @@ using Microsoft.Extensions.Logging;
 using BlazorAnimate;
 using ServiceUI.Services;
 using ServiceUI.Models.Configuration;
-using ServiceUI.Components.Helpers;
 using System.IO;
 using draveza.model.configuration.ui;
 using Microsoft.Extensions.Options;

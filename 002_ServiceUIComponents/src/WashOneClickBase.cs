@@ -23,7 +23,7 @@ namespace ServiceUI.Components
 
         //Map Machine to Programs
         protected IDictionary<MachineUI, IEnumerable<ProgramUI>> OneClickPrograms => Context.Machines
-            .Where(m => m.Type == MachineType.LAUNDRY)
+            .Where(m => m.Type == MachineType.Washer)
             .OrderBy(m => m.Model)
             //We select the machines with their one click programs
             .Select(m => new Tuple<IEnumerable<ProgramUI>, MachineUI>(

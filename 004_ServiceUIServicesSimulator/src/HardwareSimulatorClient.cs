@@ -6,6 +6,8 @@ using Draveza.Services;
 using sources.ServiceUI.Services.Simulator.Opts;
 using sources.ServiceUI.Services.Simulator.Opts.OptionsProvider;
 
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -52,6 +54,41 @@ namespace ServiceUI.Services.Simulator
             if (OptionsProvider.SimulatorOptions.Hardware.MachineActivationDelay > 0)
                 await Task.Delay(OptionsProvider.SimulatorOptions.Hardware.MachineActivationDelay, token);
             return OptionsProvider.SimulatorOptions.Hardware.CanActivateWasher;
+        }
+
+        public async Task<bool> ActivateWasherOption(string machineId, string programId, string optionName, bool enable, CancellationToken token = default(CancellationToken))
+        {
+            await WaitForConnection(token);
+            if (OptionsProvider.SimulatorOptions.Hardware.MachineActivationDelay > 0)
+                await Task.Delay(OptionsProvider.SimulatorOptions.Hardware.MachineActivationDelay, token);
+            return OptionsProvider.SimulatorOptions.Hardware.CanActivateWasher;
+        }
+
+        /// <summary>
+        /// One info per configured machine: the configured Infos, with the machine's id and type.
+        /// </summary>
+        public async Task<IEnumerable<HardwareInfo>> GetMachinesInfo(CancellationToken token = default)
+        {
+            await WaitForConnection(token);
+            var hardware = OptionsProvider?.SimulatorOptions?.Hardware;
+            if (hardware?.Infos == null || hardware.Machines == null) return Enumerable.Empty<HardwareInfo>();
+
+            return hardware.Machines.Where(m => m != null).Select(m => new HardwareInfo
+            {
+                MachineId = m.Id,
+                MachineType = m.Type,
+                Address = hardware.Infos.Address,
+                DriverType = hardware.Infos.DriverType,
+                Status = hardware.Infos.Status,
+                ErrorNumberLow = hardware.Infos.ErrorNumberLow,
+                ErrorNumberHigh = hardware.Infos.ErrorNumberHigh,
+                ErrorCounter = hardware.Infos.ErrorCounter,
+                SelectedProgramNumber = hardware.Infos.SelectedProgramNumber,
+                EstimatedRestTime = hardware.Infos.EstimatedRestTime,
+                RawStatus = hardware.Infos.RawStatus,
+                DoorState = hardware.Infos.DoorState,
+                RawInfo = hardware.Infos.RawInfo
+            }).ToList();
         }
 
         public async Task<HardwareInfo> GetMachineInfos(string machineId, CancellationToken token = default)

@@ -22,6 +22,14 @@ namespace ServiceUI.Services.Simulator
             return Task.FromResult(Options.Hotfolder.IsAvailable);
         }
 
+        /// <summary>
+        /// The simulated hot folder serves every service alike.
+        /// </summary>
+        public Task<bool> IsAvailable(string serviceName, CancellationToken token = default(CancellationToken))
+        {
+            return IsAvailable(token);
+        }
+
         public Task<bool> SendEmail(string address, string subject, string message, bool isHtml = false, string[] attachments = null, CancellationToken token = default(CancellationToken))
         {
             return Task.FromResult(Options.Hotfolder.CanSendEmail);
@@ -35,9 +43,8 @@ namespace ServiceUI.Services.Simulator
         public override async Task<bool> WaitForConnection(CancellationToken token = default(CancellationToken))
         {
 
-            // When Receipt is null, the Hotfolder delay and CanConnect are skipped and the method
-            // returns true.
-            if (Options == null || Options.Receipt == null) return true;
+            // Without a Hotfolder section, the method returns true at once.
+            if (Options == null || Options.Hotfolder == null) return true;
             // The delay is given no cancellation token, so it runs to the end even if the caller
             // cancels.
             if (Options?.Hotfolder?.ConnectDelay > 0)

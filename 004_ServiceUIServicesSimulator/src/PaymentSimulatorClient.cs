@@ -109,7 +109,7 @@ namespace ServiceUI.Services.Simulator
     {
       // The log line and the cleared type list apply even when SessionEndPossible is false. In
       // that case the status stays unchanged.
-      CheckCurrentStatus(new() { EPaymentStatus.OPENED_SESSION, EPaymentStatus.ERROR, EPaymentStatus.SUSPENDED_SESSION });
+      CheckCurrentStatus(new() { EPaymentStatus.Opened, EPaymentStatus.Error, EPaymentStatus.Suspended });
       File.AppendAllLines(file, new string[] { "closed" });
 
       payments.Clear();
@@ -121,7 +121,7 @@ namespace ServiceUI.Services.Simulator
         if (PaymentSessionTokenSrc != null)
           PaymentSessionTokenSrc.Cancel();
         lastStatus = currentStatus;
-        currentStatus = EPaymentStatus.CLOSED_SESSION;
+        currentStatus = EPaymentStatus.Closed;
         // Availability is returned at once after a close, without the suspend delay.
         delay = DelayStatus.Finished;
       }
@@ -146,10 +146,10 @@ namespace ServiceUI.Services.Simulator
 
     public Task<bool> OpenSession(decimal amount, List<EPaymentType> paymentTypes, CancellationToken token = default)
     {
-      CheckCurrentStatus(new() { EPaymentStatus.CLOSED_SESSION, EPaymentStatus.IN_ERROR, EPaymentStatus.NOT_INIT });
+      CheckCurrentStatus(new() { EPaymentStatus.Closed, EPaymentStatus.Error, EPaymentStatus.None });
 
       // This is rejected before anything is logged or stored.
-      if (paymentTypes.Contains(EPaymentType.FREE))
+      if (paymentTypes.Contains(EPaymentType.Free))
         throw new InvalidOperationException("Cannot open session with Free payment type");
 
       // Amount 12.5 logs as "opened(12.50)-" followed by the comma-joined types. The decimal
@@ -162,7 +162,7 @@ namespace ServiceUI.Services.Simulator
       if (ok)
       {
         lastStatus = currentStatus;
-        currentStatus = EPaymentStatus.OPENED_SESSION;
+        currentStatus = EPaymentStatus.Opened;
       }
 
       // This is not awaited. It runs synchronously up to its first await, so with PaymentError set
@@ -176,7 +176,7 @@ namespace ServiceUI.Services.Simulator
     {
       // The status is never changed here, and the log line is written whatever RefundPossible
       // says.
-      CheckCurrentStatus(new() { EPaymentStatus.SUSPENDED_SESSION });
+      CheckCurrentStatus(new() { EPaymentStatus.Suspended });
 
       File.AppendAllLines(file, new string[] { $@"refund({amount:0.00})" });
       return Task.FromResult(Options.Payment.RefundPossible);
@@ -184,7 +184,7 @@ namespace ServiceUI.Services.Simulator
 
     public Task<bool> ResumeSession(decimal amount, List<EPaymentType> paymentTypes, CancellationToken token = default)
     {
-      CheckCurrentStatus(new() { EPaymentStatus.SUSPENDED_SESSION });
+      CheckCurrentStatus(new() { EPaymentStatus.Suspended });
 
       File.AppendAllLines(file, new string[] { $@"resumed({amount:0.00})-{String.Join(',',paymentTypes)}" });
 
@@ -196,7 +196,7 @@ namespace ServiceUI.Services.Simulator
       if (ok)
       {
         lastStatus = currentStatus;
-        currentStatus = EPaymentStatus.OPENED_SESSION;
+        currentStatus = EPaymentStatus.Opened;
       }
 
       HandlePaymentTransaction(amount, paymentTypes);
@@ -210,14 +210,14 @@ namespace ServiceUI.Services.Simulator
 
     public Task<bool> SuspendSession(CancellationToken token = default)
     {
-      CheckCurrentStatus(new() { EPaymentStatus.OPENED_SESSION });
+      CheckCurrentStatus(new() { EPaymentStatus.Opened });
       File.AppendAllLines(file, new string[] { $@"suspended" });
 
       var ok = Options.Payment.SessionSuspendPossible;
       if (ok)
       {
         lastStatus = currentStatus;
-        currentStatus = EPaymentStatus.SUSPENDED_SESSION;
+        currentStatus = EPaymentStatus.Suspended;
         // Arms the availability delay. The next GetAvailablePaymentDevices call starts the timer.
         delay = DelayStatus.Ready;
       }
@@ -300,7 +300,7 @@ namespace ServiceUI.Services.Simulator
         if (Options.Payment.PaymentError)
         {
           lastStatus = currentStatus;
-          currentStatus = EPaymentStatus.ERROR;
+          currentStatus = EPaymentStatus.Error;
           // After PaymentErrorDelay, one refusal per type is raised and no money events follow.
           await Task.Delay(Options.Payment.PaymentErrorDelay, currentSessionTokenSrc.Token);
           foreach (var type in currentSessionTypes)
@@ -323,7 +323,7 @@ namespace ServiceUI.Services.Simulator
           foreach (var type in currentSessionTypes)
           {
             OnMoneyInsertedEvent?.Invoke(type, "0", paymentByType);
-            OnStatusChangedEvent?.Invoke(EPaymentStatus.CLOSED_SESSION);
+            OnStatusChangedEvent?.Invoke(EPaymentStatus.Closed);
           }
 
         }
@@ -343,7 +343,7 @@ namespace ServiceUI.Services.Simulator
               OnMoneyInsertedEvent?.Invoke(type, "0", paymentByType);
             enteredAmount += slice;
           }
-          OnStatusChangedEvent?.Invoke(EPaymentStatus.CLOSED_SESSION);
+          OnStatusChangedEvent?.Invoke(EPaymentStatus.Closed);
         }
       }
       catch (TaskCanceledException ex)
@@ -365,7 +365,7 @@ namespace ServiceUI.Services.Simulator
       return Options.Payment is not null ? Options.Payment.CanConnect : true;
     }
 
-    public Task<(decimal min, decimal max)> GetMinMaxAmount(EPaymentType paymentType, CancellationToken token = default)
+    public Task<(decimal minAmount, decimal maxAmount)> GetMinMaxAmount(EPaymentType paymentType, CancellationToken token = default)
     {
       // Null Configs makes Array.Find throw ArgumentNullException.
       var config = Array.Find(Options.Payment.Configs, e => e.Type == paymentType);

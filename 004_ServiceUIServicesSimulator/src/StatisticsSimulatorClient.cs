@@ -75,7 +75,7 @@ namespace ServiceUI.Services.Simulator
 
         public override async Task<bool> WaitForConnection(CancellationToken token = default)
         {
-            if (Options == null || Options.Receipt == null)
+            if (Options == null || Options.Statistics == null)
             {
                 return true;
             }

@@ -1,6 +1,5 @@
 using ServiceUI.Services;
 
-using draveza.service.configurator;
 
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.Configuration;

@@ -2,7 +2,7 @@ using draveza.toolkit;
 
 using draveza.toolkit.BlazorWebViewHandler;
 
-using draveza.service.ui.Services;
+using ServiceUI.Services;
 using draveza.service.Extensions;
 using ServiceUI.Services.Grpc;
 

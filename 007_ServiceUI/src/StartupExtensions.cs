@@ -35,6 +35,7 @@ using ServiceUI.Services.Opts;
 using ServiceUI.Services.Optin;
 using ServiceUI.Services.Simulator;
 using sources.ServiceUI.Services.Simulator.Opts.OptionsProvider;
+using IConfiguration = Microsoft.Extensions.Configuration.IConfiguration;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 using SystemSettings = draveza.model.configuration.ui.SystemSettings;
 using UiConfiguration = ServiceUI.Services.Configuration.UiConfiguration.UiConfiguration;

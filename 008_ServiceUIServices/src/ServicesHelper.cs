@@ -20,7 +20,6 @@ using ServiceUI.Services.Navigation.Abstractions;
 using ServiceUI.Services.SleepMode;
 using ServiceUI.Services.Tools;
 using Microsoft.Extensions.Hosting;
-using draveza.toolkit.external;
 using Microsoft.AspNetCore.Components;
 using ServiceUI.Models.Order;
 using ServiceUI.Models;

@@ -8,6 +8,10 @@ namespace draveza.model
         Success = 0,
         Crash,
         UserCancel,
-        Timeout
+        Timeout,
+        /// <summary>
+        /// The machine could not be started and the payment was refunded.
+        /// </summary>
+        Corrected
     }
 }

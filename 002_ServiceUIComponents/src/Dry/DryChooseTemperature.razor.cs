@@ -8,7 +8,6 @@ using ServiceUI.Components.Shared.Common;
 using ServiceUI.Services.Configuration.UiConfiguration;
 using draveza.model;
 using draveza.model.configuration.Machines;
-using draveza.model.configuration.Peripherals;
 using BlazorAnimate; // NuGet blazor.animate
 
 namespace ServiceUI.Components.Dry

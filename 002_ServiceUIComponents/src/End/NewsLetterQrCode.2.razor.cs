@@ -1,5 +1,4 @@
 using Microsoft.AspNetCore.Components;
-using ServiceUI.Components.ErrorHandler;
 using ServiceUI.Components.Shared;
 using System;
 using Microsoft.AspNetCore.Components.Web;

@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Options;
 using Microsoft.Extensions.Logging;
 using Services.Configuration.UiConfiguration;
-using ScopedGUIService = Services.GUI.Services.GUIService;
 
 public class FidelityBase : ServiceUIComponentBase
 {

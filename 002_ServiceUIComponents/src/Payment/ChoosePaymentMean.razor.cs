@@ -1,16 +1,10 @@
-using ServiceUI.Components.GUIServices;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Logging;
 using draveza.model.Payment;
 using System;
-using ServiceUI.Components.Helpers;
 using ServiceUI.Components.Shared;
-using ServiceUI.Models.Context;
 using System.Linq;
-using ServiceUI.Helpers;
 using ServiceUI.Models.Order;
-using draveza.model.Basket;
-using static draveza.toolkit.StringFormat;
 using static ServiceUI.Models.Order.PaymentTypesGroup;
 
 namespace ServiceUI.Components.Payment

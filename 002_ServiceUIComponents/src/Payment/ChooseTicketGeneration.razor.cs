@@ -125,7 +125,7 @@ namespace ServiceUI.Components.Payment
                 __builder.AddAttribute(55, "b-q63l0w6jo0");
                 __builder.OpenComponent<ServiceUI.Components.Notification.EmailKeyboard>(56);
                 // OnEndEmail receives the keyboard's result and decides what happens next.
-                __builder.AddAttribute(57, "EndEmail", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<ServiceUI.Components.Notification.EndEmailEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<ServiceUI.Components.Notification.EndEmailEventArgs>(this, (global::System.Func<ServiceUI.Components.Notification.EndEmailEventArgs, global::System.Threading.Tasks.Task>)(__e => OnEndEmail(__e)))));
+                __builder.AddAttribute(57, "EndEmail", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<ServiceUI.Components.EndEmailEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<ServiceUI.Components.EndEmailEventArgs>(this, (global::System.Func<ServiceUI.Components.EndEmailEventArgs, global::System.Threading.Tasks.Task>)(__e => OnEndEmail(__e)))));
                 // The keyboard is pre-filled with the basket's current receipt address, so
                 // reopening it shows the address typed before.
                 __builder.AddAttribute(58, "InitialValue", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.String>(Basket.ReceiptEmail));

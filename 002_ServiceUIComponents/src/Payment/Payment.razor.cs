@@ -116,9 +116,8 @@ namespace ServiceUI.Components.Payment
                     __builder.AddAttribute(41, "b-ywgt66uknm");
                     foreach(PaymentMeanVM ele in PaymentMeanVMs)
                     {
-                        // COIN and CB_COINS_BILLS both get the coin icon. Every other type gets
-                        // the note image.
-                        if (ele.Type == EPaymentType.COIN)
+                        // Coins get the coin icon. Every other type gets the note image.
+                        if (ele.Type == EPaymentType.Coin)
                         {
                             __builder.OpenElement(42, "div");
                             __builder.AddAttribute(43, "class", "cash-icon coin-icon");
@@ -127,7 +126,7 @@ namespace ServiceUI.Components.Payment
                             __builder.CloseComponent();
                             __builder.CloseElement();
                         }
-                        else if (ele.Type == EPaymentType.CB_COINS_BILLS)
+                        else if (ele.Type == EPaymentType.Coin)
                         {
                             __builder.OpenElement(46, "div");
                             __builder.AddAttribute(47, "class", "cash-icon coin-icon");

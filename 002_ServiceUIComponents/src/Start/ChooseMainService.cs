@@ -3,11 +3,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Logging;
 using ServiceUI.Components.Shared;
-using ServiceUI.DeviceSelectionServices;
-using ServiceUI.Machines;
 using ServiceUI.Models;
-using ServiceUI.Services.Configuration.Enum;
-using ServiceUI.Skins;
 
 namespace ServiceUI.Components.Start
 {

@@ -1,8 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using ServiceUI.Components.Shared;
-using static draveza.toolkit.StringFormat;
-using ServiceUI.Components.GUIServices;
-using ServiceUI.CLEMessagesProcessing;
 
 namespace ServiceUI.Components.TermsAndConditions
 {

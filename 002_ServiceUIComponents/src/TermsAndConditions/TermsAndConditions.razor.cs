@@ -1,9 +1,5 @@
-using ServiceUI.CLEMessagesProcessing;
 using Microsoft.AspNetCore.Components;
-using ServiceUI.Components.GUIServices;
-using ServiceUI.Services.Order;
 using ServiceUI.Components.Shared;
-using static draveza.toolkit.StringFormat;
 
 namespace ServiceUI.Components.TermsAndConditions
 {

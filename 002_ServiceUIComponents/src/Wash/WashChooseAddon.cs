@@ -1,11 +1,8 @@
 using BlazorAnimate;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
-using ServiceUI.Models.Enums;
 using ServiceUI.Models.Order;
-using ServiceUI.Models.Transaction;
 using ServiceUI.Services;
-using ServiceUI.Services.Transaction;
 using System;
 using System.Linq;
 

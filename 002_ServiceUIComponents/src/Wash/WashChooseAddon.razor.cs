@@ -6,20 +6,16 @@ using System.Threading.Tasks;
 using BlazorAnimate; // NuGet blazor.animate
 using draveza.model;
 using draveza.model.configuration.Machines;
-using draveza.model.configuration.Peripherals;
-using draveza.service.clients;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using ServiceUI.Components.Shared.Common;
 using ServiceUI.Models.Configuration;
-using ServiceUI.Models.Http.Request;
 using ServiceUI.Models.Order;
 using ServiceUI.Services;
 using ServiceUI.Services.Clients;
 using ServiceUI.Services.Configuration.UiConfiguration;
-using ServiceUI.Services.Parameter;
 
 namespace ServiceUI.Components.Wash
 {

@@ -1,7 +1,5 @@
 using BlazorAnimate;
 using draveza.model.configuration.Machines;
-using draveza.model.configuration.Washers;
-using draveza.service_client;
 using Microsoft.AspNetCore.Components;
 using ServiceUI.Components.Shared;
 using ServiceUI.Components.Shared.Common;
@@ -51,7 +49,7 @@ namespace ServiceUI.Components.Wash
                             // type TechnicianCleanCycle for this same machine Id suppresses the
                             // padding.
                             var cleanMachine = CurrentTechCleaningCycleParser.Data.CurrentTechCleaningCycles.FirstOrDefault(x =>
-                                x.Type == TechCleaningCycleEnum.TechnicianCleanCycle &&
+                                x.Type == TechCleaningCycleEnum.CleanCycle &&
                                 x.MachineId == machine.Id &&
                                 x.Time.AddMinutes(Consts.CleanCycleDuration) > DateTime.Now);
 
@@ -196,7 +194,7 @@ namespace ServiceUI.Components.Wash
                                     if (!machine.IsMachineAvailable() && !machine.IsDisabled && machine.Reservation.ReservationEndDateTime < DateTime.Now)
                                     {
                                         var cleanMachine = CurrentTechCleaningCycleParser.Data.CurrentTechCleaningCycles.FirstOrDefault(x =>
-                                            x.Type == TechCleaningCycleEnum.TechnicianCleanCycle &&
+                                            x.Type == TechCleaningCycleEnum.CleanCycle &&
                                             x.MachineId == machine.Id &&
                                             x.Time.AddMinutes(Consts.CleanCycleDuration) > DateTime.Now);
 
@@ -314,7 +312,7 @@ namespace ServiceUI.Components.Wash
                                     if (!machine.IsMachineAvailable() && !machine.IsDisabled && machine.Reservation.ReservationEndDateTime < DateTime.Now)
                                     {
                                         var cleanMachine = CurrentTechCleaningCycleParser.Data.CurrentTechCleaningCycles.FirstOrDefault(x =>
-                                            x.Type == TechCleaningCycleEnum.TechnicianCleanCycle &&
+                                            x.Type == TechCleaningCycleEnum.CleanCycle &&
                                             x.MachineId == machine.Id &&
                                             x.Time.AddMinutes(Consts.CleanCycleDuration) > DateTime.Now);
 
@@ -419,7 +417,7 @@ namespace ServiceUI.Components.Wash
                                     if (!machine.IsMachineAvailable() && !machine.IsDisabled && machine.Reservation.ReservationEndDateTime < DateTime.Now)
                                     {
                                         var cleanMachine = CurrentTechCleaningCycleParser.Data.CurrentTechCleaningCycles.FirstOrDefault(x =>
-                                            x.Type == TechCleaningCycleEnum.TechnicianCleanCycle &&
+                                            x.Type == TechCleaningCycleEnum.CleanCycle &&
                                             x.MachineId == machine.Id &&
                                             x.Time.AddMinutes(Consts.CleanCycleDuration) > DateTime.Now);
 

@@ -109,14 +109,14 @@ namespace ServiceUI.Services.Clients
         }
 
         /// <summary>
-        /// Only the IDLE, ERROR and READY statuses lead to an IsAvailable call. Any other status
-        /// counts as available.
+        /// Only the idle (None, Closed), error (Error, Unavailable) and ready (Initialized) statuses
+        /// lead to an IsAvailable call. Any other status counts as available.
         /// </summary>
         private async Task<bool> IsPaymentAvailable()
         {
             bool result = true;
             EPaymentStatus status = await _paymentClient.GetStatus();
-            List<EPaymentStatus> statusToBeCheck = new List<EPaymentStatus>() { EPaymentStatus.IDLE, EPaymentStatus.ERROR, EPaymentStatus.READY };
+            List<EPaymentStatus> statusToBeCheck = new List<EPaymentStatus>() { EPaymentStatus.None, EPaymentStatus.Closed, EPaymentStatus.Error, EPaymentStatus.Unavailable, EPaymentStatus.Initialized };
             if (statusToBeCheck.Contains(status))
             {
                 result = await _paymentClient.IsAvailable();

@@ -3,8 +3,6 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using ServiceUI.Models;
 using ServiceUI.Models.Configuration;
-using ServiceUI.Models.Models.Configuration;
-using ServiceUI.Models.System;
 using ServiceUI.Services.Configuration.Abstractions;
 using System;
 using System.Collections.Concurrent;
@@ -426,7 +424,7 @@ namespace ServiceUI.Services.Clients
                 else
                 {
                     _logger.LogDebug("Info: " + machine?.Id + ": status = " + machine?.Info?.Status);
-                    isInError = machine.Info.Status == draveza.model.HardwareStatus.WARNING || machine.Info.Status == draveza.model.HardwareStatus.NONE;
+                    isInError = machine.Info.Status == draveza.model.HardwareStatus.Error || machine.Info.Status == draveza.model.HardwareStatus.Unknown;
                 }
 
                 if (isInError != machine.IsInError)
@@ -524,7 +522,7 @@ namespace ServiceUI.Services.Clients
 
                 // A raw status of 2 is treated as running.
                 var runningStatus = 2;
-                if (machine.Info.DriverType == draveza.model.DriverType.MODBUS)
+                if (machine.Info.DriverType == draveza.model.DriverType.Rs485)
                 {
                     // For Modbus drivers the raw status is replaced by the numeric value of Status
                     // before the comparison.
@@ -532,7 +530,7 @@ namespace ServiceUI.Services.Clients
                     runningStatus = 2;
                 }
 
-                if (machine.Type == draveza.model.MachineType.WASH)
+                if (machine.Type == draveza.model.MachineType.Washer)
                 {
                     _logger.LogDebug("Washer {Id} previous status : {PreviousStatus}; raw status {RawStatus}", machine.Id, previousStatus, machine.Info.RawStatus);
                     // Fires only on the change into running. For example, previous 1 and now 2

@@ -65,7 +65,7 @@ namespace ServiceUI.Services.Clients
                     {
                         // A dryer that is still available is watched too when the hardware reports
                         // a remaining time below 80.
-                        if (machine.Type == draveza.model.MachineType.DRYER)
+                        if (machine.Type == draveza.model.MachineType.Dryer)
                         {
                             int hardwareInfo = await _hardwareClient.GetDryerAvailableRemainingTime(machine.Id);
                             if (hardwareInfo < 80)

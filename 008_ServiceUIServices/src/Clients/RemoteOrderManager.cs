@@ -112,7 +112,7 @@ namespace ServiceUI.Services.Clients
 
                 var programId = order.ProgramId;
                 int dryDuration = 0;
-                if (machine.Type == draveza.model.MachineType.DRYER)
+                if (machine.Type == draveza.model.MachineType.Dryer)
                 {
                     // A dryer program id must hold exactly one '-'. For example, "P3-40" gives
                     // program "P3" and a duration of 40.
@@ -142,7 +142,7 @@ namespace ServiceUI.Services.Clients
 
                 #region Start Machine
                 bool success;
-                if (machine.Type == draveza.model.MachineType.WASHER)
+                if (machine.Type == draveza.model.MachineType.Washer)
                 {
                     // From this point the machine is running, so later failures are only logged
                     // and nothing is undone.
@@ -206,7 +206,7 @@ namespace ServiceUI.Services.Clients
                 string content = @"{
                     ""ReturnAsReview"": false
                 }";
-                success = await _telemetryClient.CreateAction(new draveza.model.Telemetry.ActionData(string.Empty, string.Empty, draveza.model.Telemetry.ActionType.PAYMENT_ACCEPTED, string.Empty, content));
+                success = await _telemetryClient.CreateAction(new draveza.model.Telemetry.ActionData(string.Empty, string.Empty, draveza.model.Telemetry.ActionType.FinancialStatus, string.Empty, content, 0, false));
                 if (!success)
                 {
                     _logger.LogCritical("Cannot create financial status telemetry action");
@@ -237,12 +237,12 @@ namespace ServiceUI.Services.Clients
                 {
                     new draveza.model.MoneyDetails
                     {
-                        Amount = totalAmount, MeanOfPayment=draveza.model.Payment.EPaymentType.REMOTE.ToString()
+                        Amount = totalAmount, MeanOfPayment=draveza.model.Payment.EPaymentType.Online.ToString()
                     }
                 },
                 Model = selectedMachine.Model,
                 ProgramId = order.Order.ProgramId.ToString(),
-                Status = draveza.model.ExitStatus.Ok,
+                Status = draveza.model.ExitStatus.Success,
                 Type = selectedMachine.Type,
                 Temperature = selectedProgram.Temperature
             };
@@ -250,7 +250,7 @@ namespace ServiceUI.Services.Clients
             // With a single money detail, PayedPrice equals totalAmount.
             stat.PayedPrice = stat.MoneyDetails.Sum(m => m.Amount);
 
-            if (selectedMachine.Type == draveza.model.MachineType.WASHER)
+            if (selectedMachine.Type == draveza.model.MachineType.Washer)
             {
                 stat.Options = selectedProgram.AddOns.Select(a => new draveza.model.MachineOption { OptionName = a.Name, OptionPrice = a.Price }).ToList();
                 stat.Duration = selectedProgram.Duration.ToString();

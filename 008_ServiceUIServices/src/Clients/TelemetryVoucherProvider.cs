@@ -27,13 +27,13 @@ namespace ServiceUI.Services.Clients
 
         public async Task<Voucher> GetVoucher(string code)
         {
-            // The result stays null when the code is not found or the status is not USED.
+            // The result stays null when the code is not found or the voucher is not available.
             Voucher voucher = null;
             var backoffice = await _client.GetVoucher(code);
             if (backoffice != null)
             {
                 _logger.LogDebug("BoVoucher {Code} get : status : {Status}, amount : {Amount}", backoffice.Code, backoffice.Status, backoffice.Amount);
-                if (backoffice.Status == draveza.model.Telemetry.BoVoucherStatus.USED)
+                if (backoffice.Status == draveza.model.Telemetry.BoVoucherStatus.Available)
                 {
                     voucher = new Voucher
                     {

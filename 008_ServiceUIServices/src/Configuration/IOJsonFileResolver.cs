@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using ServiceUI.Services.Configuration.Abstractions;
-using ServiceUI.Services.Configuration.Programs.Models;
-using ServiceUI.Services.FileResolver;
 using Microsoft.Extensions.Options;
 
 namespace ServiceUI.Services.Configuration;

@@ -6,7 +6,6 @@ using ServiceUI.Services.Configuration.Abstractions;
 using ServiceUI.Services.Serialization;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
-using ServiceUI.Services.Configuration.Contracts;
 
 namespace ServiceUI.Services.Configuration;
 

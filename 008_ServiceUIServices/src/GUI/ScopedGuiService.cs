@@ -20,6 +20,7 @@ public class ScopedGuiService : NotifyPropertyChangedBase, IScopedGuiService
     private bool _hideBackButton;
     private bool _isApplyPadding = true;
     private bool _showLogoGalvaRio;
+    private bool _showLogoWashMe;
     private bool _displayingPopup;
     private bool _displayLanguesBtn;
     private bool _displayCustomerServiceBtn = true;
@@ -49,6 +50,12 @@ public class ScopedGuiService : NotifyPropertyChangedBase, IScopedGuiService
     {
         get => _showLogoGalvaRio;
         set => SetValue(ref _showLogoGalvaRio, value);
+    }
+
+    public bool ShowLogoWashMe
+    {
+        get => _showLogoWashMe;
+        set => SetValue(ref _showLogoWashMe, value);
     }
 
     public double MainContentBottomPaddingPercent

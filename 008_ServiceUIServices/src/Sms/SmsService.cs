@@ -1,4 +1,3 @@
-using draveza.model.api;
 using draveza.model.configuration.Machines;
 using draveza.service.client;
 using draveza.toolkit;

@@ -50,7 +50,7 @@ namespace ServiceUI.Components.Start.Index
             // child component instead of reusing it.
             switch (RotatingIndexScreen.CurrentView)
             {
-                case IndexView.HotLine:
+                case IndexView.Hotline:
                     builder.OpenComponent<HotLine>(9);
                     builder.AddAttribute(10, "TouchScreenText", touchScreenText);
                     builder.AddAttribute(11, "Title", GetString("index.customersupport"));
@@ -80,32 +80,32 @@ namespace ServiceUI.Components.Start.Index
                     builder.AddAttribute(23, "Title", GetString("index.ecologicallaundry"));
                     builder.CloseComponent();
                     break;
-                case IndexView.NoticePriceIncrease:
+                case IndexView.Notice_PriceIncreaser:
                     builder.OpenComponent<Notice_PriceIncrease>(24);
                     builder.AddAttribute(25, "TouchScreenText", touchScreenText);
                     builder.CloseComponent();
                     break;
-                case IndexView.HotlineUk:
+                case IndexView.Hotline_UK:
                     builder.OpenComponent<Hotline_UK>(26);
                     builder.AddAttribute(27, "TouchScreenText", touchScreenText);
                     builder.CloseComponent();
                     break;
-                case IndexView.GiftVoucherUk:
+                case IndexView.Gift_Voucher:
                     builder.OpenComponent<Gift_Voucher_UK>(28);
                     builder.AddAttribute(29, "TouchScreenText", touchScreenText);
                     builder.CloseComponent();
                     break;
-                case IndexView.PricesIr:
+                case IndexView.Prices_IR:
                     builder.OpenComponent<Prices_IR>(30);
                     builder.AddAttribute(31, "TouchScreenText", touchScreenText);
                     builder.CloseComponent();
                     break;
-                case IndexView.NextLevelDryersIr:
+                case IndexView.Next_Level_Dryers_IR:
                     builder.OpenComponent<Next_Level_Dryers_IR>(32);
                     builder.AddAttribute(33, "TouchScreenText", touchScreenText);
                     builder.CloseComponent();
                     break;
-                case IndexView.HotlineIr:
+                case IndexView.Hotline_IR:
                     builder.OpenComponent<Hotline_IR>(34);
                     builder.AddAttribute(35, "TouchScreenText", touchScreenText);
                     builder.CloseComponent();
