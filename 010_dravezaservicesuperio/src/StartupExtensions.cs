@@ -105,7 +105,7 @@ namespace draveza.service.superio
                     // A missing key yields default(LogLevel), which is Trace.
                     var confLevel = configuration.GetValue<Microsoft.Extensions.Logging.LogLevel>("Logging:LogLevel:Default");
 
-                    var confLogLevel = confLevel.ConvertMicrosoftLogLevel();
+                    var confLogLevel = ConfigurationHelper.ConvertMicrosoftLogLevel(confLevel);
 
                     //lets get DLL current dir and work with NLog.config there
                     var currentDir = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) ?? Directory.GetCurrentDirectory();
@@ -113,7 +113,7 @@ namespace draveza.service.superio
                     // directory if that folder is null.
                     var nLogger = LogManager.LoadConfiguration(Path.Combine(currentDir, "NLog.config"));
                     var logFolder = provider.GetRequiredService<IPathProvider>().Root + "/static/logs";
-                    // NLog.config targets can use ${logpath}, e.g. "/draveza/static/logs".
+                    // NLog.config targets can use ${var:logpath}, e.g. "/draveza/static/logs".
                     nLogger.Configuration.Variables["logpath"] = logFolder;
 
                     // Every rule gets all three filters. FilterDefaultAction is Log, so messages

@@ -152,18 +152,17 @@ namespace draveza.service.superio.ApiEntries
 
         #region Conversion
         /// <summary>
-        /// Maps a client-facing input id to the board command that reads it. Pwr1 and Pwr2 map to
-        /// the same UsePwr commands that ConvertProtoOutputRelay uses for Power1 and Power2, so
-        /// reading and setting those share one command.
+        /// Maps a client-facing input id to the board command that reads it. Pwr1 and Pwr2 read the
+        /// status of the outputs that ConvertProtoOutputRelay switches for Power1 and Power2.
         /// </summary>
         private static draveza.service.superio.Infrastructure.superIoBoard.EIOCommand ConvertProtoInputRelay(ProtoEInputRelay relay)
         {
             switch (relay)
             {
                 case ProtoEInputRelay.Pwr1:
-                    return draveza.service.superio.Infrastructure.superIoBoard.EIOCommand.eCMD_UsePwrPWR1;
+                    return draveza.service.superio.Infrastructure.superIoBoard.EIOCommand.eCMD_GetPwrPWR1Status;
                 case ProtoEInputRelay.Pwr2:
-                    return draveza.service.superio.Infrastructure.superIoBoard.EIOCommand.eCMD_UsePwrPWR2;
+                    return draveza.service.superio.Infrastructure.superIoBoard.EIOCommand.eCMD_GetPwrPWR2Status;
                 case ProtoEInputRelay.RStat:
                     return draveza.service.superio.Infrastructure.superIoBoard.EIOCommand.eCMD_GetStackerStatus;
                 case ProtoEInputRelay.RCash:
@@ -217,8 +216,8 @@ namespace draveza.service.superio.ApiEntries
                 case ProtoEInputRelay.Sw9Gnd:
                     return draveza.service.superio.Infrastructure.superIoBoard.EIOCommand.eCMD_GetSWGND9State;
                 default:
-                    // Any input id missing from this switch throws. The exception is not an
-                    // RpcException, so gRPC reports it to the client as an Unknown status.
+                    // Any input id missing from this switch throws. ExceptionInterceptor reports
+                    // it to the client as Unimplemented.
                     throw new NotImplementedException($"Unsupported input relay {relay}");
             }
         }

@@ -5,7 +5,7 @@ using draveza.service.client.superIo;
 using draveza.service.superio.Infrastructure.Payments;
 using draveza.service.superio.Services.Payment;
 using Draveza.Services;
-using Draveza.Services.SuperIoPayment;
+using static Draveza.Services.SuperIoPayment;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;

@@ -1,10 +1,19 @@
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
 using draveza.service.superio.Infrastructure.superIoBoard;
 
 namespace draveza.service.superio.Infrastructure.SuperIoBoard
 {
     public class FakeLowLevelWrapper : ILowLevelWrapper
     {
+        // The value each command last set. The outputs S1 to S4 are wired to the inputs SW1 to SW4:
+        // a change of one queues the switch code (2n pressed, 2n-1 released) that PubWaitSwitchSW
+        // waits for. Nothing is wired to the SWGND inputs, so PubWaitSwitchSWGND never returns.
+        private readonly ConcurrentDictionary<EIOCommand, int> _values = new();
+        private readonly BlockingCollection<int> _swChanges = new();
+        private readonly BlockingCollection<int> _swGndChanges = new();
+
         public bool PubCloseHandle(IntPtr hObject)
         {
             return true;
@@ -30,8 +39,26 @@ namespace draveza.service.superio.Infrastructure.SuperIoBoard
 
         public int PubSendCommand(byte byCommandCode, ref int param1, IntPtr param2, IntPtr param3, IntPtr param4, IntPtr param5, IntPtr param6)
         {
-            // Only the first two overloads write their ref parameters, setting each to 1. The
-            // others leave the caller's values unchanged.
+            // A status read (the +12V outputs, SW1 to SW4) writes back the value last set on what it
+            // reads; any other command keeps param1 as its value and writes back 1. Only the first
+            // two overloads write their ref parameters; the others leave them unchanged.
+            var command = (EIOCommand)byCommandCode;
+            EIOCommand? readOutput = command switch
+            {
+                >= EIOCommand.eCMD_GetPwr12VCAMStatus and <= EIOCommand.eCMD_GetPwrPWR2Status => command - 3,
+                >= EIOCommand.eCMD_GetSW1State and <= EIOCommand.eCMD_GetSW4State => command + (EIOCommand.eCMD_UseOutputS1 - EIOCommand.eCMD_GetSW1State),
+                _ => null,
+            };
+            if (readOutput is EIOCommand output)
+            {
+                param1 = _values.GetValueOrDefault(output);
+                return 1;
+            }
+            if (command >= EIOCommand.eCMD_UseOutputS1 && command <= EIOCommand.eCMD_UseOutputS4 && _values.GetValueOrDefault(command) != param1)
+            {
+                _swChanges.Add((command - EIOCommand.eCMD_UseOutputS1 + 1) * 2 - (param1 == 1 ? 0 : 1));
+            }
+            _values[command] = param1;
             param1 = 1;
             return 1;
         }
@@ -87,12 +114,12 @@ namespace draveza.service.superio.Infrastructure.SuperIoBoard
 
         public int PubWaitSwitchSW(IntPtr hExitEvt)
         {
-            return 1;
+            return _swChanges.Take();
         }
 
         public int PubWaitSwitchSWGND(IntPtr hExitEvt)
         {
-            return 1;
+            return _swGndChanges.Take();
         }
     }
 }

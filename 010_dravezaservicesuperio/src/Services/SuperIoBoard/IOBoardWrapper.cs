@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Draveza.Protos.CustomTypes;
 using draveza.service.superio.Infrastructure.Exceptions;
 using draveza.service.superio.Infrastructure.superIoBoard;
-using draveza_service;
 using Microsoft.Extensions.Logging;
 
 namespace draveza.service.superio.Services.SuperIoBoard

@@ -76,7 +76,7 @@ namespace draveza.service.superio.Services.Payment.MarsCf330
             await Task.Run(() =>
             {
                 string error;
-                var res = _lowLevelWrapper.ValidateCashing(lowLevelAmount, false, out error);
+                _lowLevelWrapper.ValidateCashing(lowLevelAmount, false, out error);
 
             }, token);
             return true;
@@ -87,7 +87,7 @@ namespace draveza.service.superio.Services.Payment.MarsCf330
             await Task.Run(() =>
             {
                 uint error;
-                var res = _lowLevelWrapper.InhibateCashing(false, out error);
+                _lowLevelWrapper.InhibateCashing(false, out error);
                 
             }, token);
             return true;
@@ -98,7 +98,7 @@ namespace draveza.service.superio.Services.Payment.MarsCf330
             await Task.Run(() =>
             {
                 uint error;
-                var res = _lowLevelWrapper.InhibateCashing(false, out error);
+                _lowLevelWrapper.InhibateCashing(false, out error);
                     
             }, token);
             return true;
@@ -110,7 +110,7 @@ namespace draveza.service.superio.Services.Payment.MarsCf330
             await Task.Run(() =>
             {
                 string error;
-                var res = _lowLevelWrapper.ValidateCashing(lowLevelAmount, false, out error);
+                _lowLevelWrapper.ValidateCashing(lowLevelAmount, false, out error);
 
             }, token);
 
@@ -256,18 +256,18 @@ namespace draveza.service.superio.Services.Payment.MarsCf330
             switch (paymentStatus)
             {
                 case CashingStatus.CashingStatusDisabled:
-                    return EPaymentStatus.DISABLED;
+                    return EPaymentStatus.Unavailable;
                 case CashingStatus.CashingStatusUnknow:
-                    return EPaymentStatus.UNKNOWN;
+                    return EPaymentStatus.None;
                 case CashingStatus.CashingStatusReady:
-                    return EPaymentStatus.READY;
+                    return EPaymentStatus.Initialized;
                 case CashingStatus.CashingStatusWorking:
-                    return EPaymentStatus.WORKING;
+                    return EPaymentStatus.Opened;
                 case CashingStatus.CashingStatusDone:
-                    return EPaymentStatus.DONE;
-                // Any status not listed above maps to UNKNOWN rather than throwing.
+                    return EPaymentStatus.Closed;
+                // Any status not listed above maps to None rather than throwing.
                 default:
-                    return EPaymentStatus.UNKNOWN;
+                    return EPaymentStatus.None;
             }
         }
     }
