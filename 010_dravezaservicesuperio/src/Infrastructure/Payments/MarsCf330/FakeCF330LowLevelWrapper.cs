@@ -14,7 +14,7 @@ namespace draveza.service.superio.Infrastructure.Payments.MarsCf330
     /// </summary>
     public class FakeCF330LowLevelWrapper : ICF330LowLevelWrapper
     {
-        private const int InsertionDelayMs = 1000;
+        private const int InsertionDelayMs = 2000;
         private const uint MinCapacity = 10;
         private const uint MaxCapacity = 5000;
 
