@@ -22,12 +22,14 @@ namespace superio.tests
     public sealed class SuperIoHost : IAsyncDisposable
     {
         private readonly IHost _host;
+        private readonly string _root;
 
         public int Port { get; }
 
-        private SuperIoHost(IHost host, int port)
+        private SuperIoHost(IHost host, string root, int port)
         {
             _host = host;
+            _root = root;
             Port = port;
         }
 
@@ -51,13 +53,14 @@ namespace superio.tests
                 .Build();
             await host.StartAsync();
             var address = host.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
-            return new SuperIoHost(host, new Uri(address).Port);
+            return new SuperIoHost(host, root, new Uri(address).Port);
         }
 
         public async ValueTask DisposeAsync()
         {
             await _host.StopAsync();
             _host.Dispose();
+            Directory.Delete(_root, true);
         }
     }
 }
