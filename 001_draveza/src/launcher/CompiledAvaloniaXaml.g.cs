@@ -75,6 +75,9 @@ namespace draveza.launcher.actions
         Abort,
         Postponed
     }
+    public interface IPatchInstallationAction : IActionExecutor
+    {
+    }
     public interface IImagesChangeAction
     {
         System.Threading.Tasks.Task<bool> Execute(string orderFolder, ActionData data);

@@ -244,8 +244,9 @@ namespace draveza.launcher
 				var uiAccessibleTask = Utils.UIWebSiteAccessible(token);
 				var timeoutTask = Task.Delay(TIMEOUT_MS);
 				var result = await Task.WhenAny(uiAccessibleTask, timeoutTask);
-				// On timeout the machine is rebooted and the browser is never launched.
-				if (result != uiAccessibleTask)
+				// On timeout, or when the check gave up after its last try, the machine is rebooted
+				// and the browser is never launched.
+				if (result != uiAccessibleTask || uiAccessibleTask.IsFaulted)
 				{
 					_logger.Fatal("UI not available after {Minutes} minutes", timeoutMinutes);
 					await Reboot();

@@ -36,7 +36,7 @@ namespace draveza.launcher
         /// Closing is neither cancelled nor awaited. The window closes once this handler reaches
         /// its first await.
         /// </summary>
-        private async void Window_OnClosing(object sender, CancelEventArgs e)
+        private async void Window_OnClosing(object sender, WindowClosingEventArgs e)
         {
             await _main.EnableTouch();
             await _main.StopServices();

@@ -1,7 +1,7 @@
 using System;
 using System.Text.Json.Serialization;
 
-namespace draveza.launcher
+namespace draveza.launcher.actions
 {
     public class ReviewData
     {

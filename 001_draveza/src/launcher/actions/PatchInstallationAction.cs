@@ -1,7 +1,6 @@
 using draveza.launcher.ActionManagement;
 using draveza.toolkit;
 using draveza.toolkit.patch;
-using draveza.toolkit.serviceTelemetryModel;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Globalization;
@@ -136,7 +135,7 @@ namespace draveza.launcher.actions
                 info.PlanedInstallationDate = plannedInstallationDate;
                 info.ActualInstallationDate = DateTime.Now;
 
-                var newArchiveName = Path.Combine(patchFolderPath, info.GetFileName() + "." + fileExtension);
+                var newArchiveName = Path.Combine(patchFolderPath, info.GetFileName() + fileExtension);
                 File.Move(patchPath, newArchiveName);
 
                 await CreateReview(data.ActionId, ReviewResult.OK, "Patch " + newArchiveName + " applied successfully");
