@@ -9,6 +9,7 @@ using Avalonia.Threading;
 using draveza.service.client;
 using draveza.service.client.receipt;
 using draveza.service.client.ui;
+using draveza.toolkit;
 using draveza.toolkit.configuration;
 using Microsoft.Extensions.Logging;
 using YamlDotNet.Serialization;

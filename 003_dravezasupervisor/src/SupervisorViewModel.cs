@@ -73,7 +73,7 @@ public class SupervisorViewModel : INotifyPropertyChanged
         _serviceAccess.StopUpdateStatus();
     }
     
-    public async Task OnRefreshCommand(string parameter)
+    public async Task OnRefreshCommand(object parameter)
     {
         // Runs an extra pass alongside the background loop; both write the same ServiceInfo
         // objects.
@@ -81,7 +81,7 @@ public class SupervisorViewModel : INotifyPropertyChanged
         OnPropertyChanged(nameof(Services));
     }
 
-    public async Task OnStartCommand(string parameter)
+    public async Task OnStartCommand(object parameter)
     {
         // Reflects the script's result, not whether the services answer.
         IsServiceStarted = await _serviceAccess.StartServices();
@@ -89,7 +89,7 @@ public class SupervisorViewModel : INotifyPropertyChanged
         OnPropertyChanged(nameof(IsServiceStarted));
     }
 
-    public async Task OnStopCommand(string parameter)
+    public async Task OnStopCommand(object parameter)
     {
         await _serviceAccess.StopServices();
         // Set to false whatever the stop script returned.

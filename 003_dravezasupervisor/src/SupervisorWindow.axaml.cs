@@ -9,7 +9,7 @@ namespace draveza.supervisor
     /// The XAML wires the Closing event to Window_OnClosing, which calls the view model directly,
     /// so SetInterfaces must run before the window can close.
     /// </summary>
-    public class SupervisorWindow: Window
+    public partial class SupervisorWindow: Window
     {
         private SupervisorViewModel _viewModel;
 
@@ -59,7 +59,7 @@ namespace draveza.supervisor
         /// </summary>
         /// <param name="sender">Sender</param>
         /// <param name="e">Arguments</param>
-        private void Window_OnClosing(object? sender, CancelEventArgs e)
+        private void Window_OnClosing(object? sender, WindowClosingEventArgs e)
         {
             // Close all
             _viewModel.Close();
