@@ -20,6 +20,10 @@ namespace ServiceUI_interface_tests
         /// </summary>
         private ChromeDriver _driver;
         private readonly string _url = "http://localhost:8080/";
+        /// <summary>
+        /// Cash: the model names its means one by one, coin or bill.
+        /// </summary>
+        private static readonly string[] _cash = { draveza.model.Payment.EPaymentType.Coin.ToString(), draveza.model.Payment.EPaymentType.Bill.ToString() };
 
 
         public ReturnTestSet(UITestsFixture fixture)
@@ -170,7 +174,7 @@ namespace ServiceUI_interface_tests
             // Entry order matters: the partial cash amount of 1 comes first, then the card entry.
             Assert.Equal(2, moneyDetails.Count);
             Assert.Equal(1, moneyDetails[0].Amount);
-            Assert.Equal(draveza.model.Payment.EPaymentType.Cash.ToString(), moneyDetails[0].MeanOfPayment);
+            Assert.Contains(moneyDetails[0].MeanOfPayment, _cash);
             Assert.Equal(draveza.model.Payment.EPaymentType.CreditCard.ToString(), moneyDetails[1].MeanOfPayment);
 
             UITestsFixture.OverloadOldSimulator();
@@ -240,7 +244,7 @@ namespace ServiceUI_interface_tests
 
             // The failed card attempt must leave no money entry, so only cash is recorded.
             Assert.Single(moneyDetails);
-            Assert.Equal(draveza.model.Payment.EPaymentType.Cash.ToString(), moneyDetails[0].MeanOfPayment);
+            Assert.Contains(moneyDetails[0].MeanOfPayment, _cash);
 
             UITestsFixture.OverloadOldSimulator();
         }
@@ -283,13 +287,13 @@ namespace ServiceUI_interface_tests
             var simulatorStats = UITestsFixture.GetSimulatorStats();
             var moneyDetails = simulatorStats.MoneyDetails;
 
-            // Leaving mid-payment ends the transaction as QUIT, with the 1 already paid kept in
+            // Leaving mid-payment ends the transaction as UserCancel, with the 1 already paid kept in
             // the statistics.
             Assert.Single(moneyDetails);
             Assert.Equal(1, moneyDetails[0].Amount);
             Assert.Equal(1, simulatorStats.PayedPrice);
-            Assert.Equal(draveza.model.ExitStatus.QUIT, simulatorStats.Status);
-            Assert.Equal(draveza.model.Payment.EPaymentType.Cash.ToString(), moneyDetails[0].MeanOfPayment);
+            Assert.Equal(draveza.model.ExitStatus.UserCancel, simulatorStats.Status);
+            Assert.Contains(moneyDetails[0].MeanOfPayment, _cash);
 
             // The second transaction starts on the same page without a reload. The statistics file
             // is read again and must hold only this transaction's entry.
@@ -312,7 +316,7 @@ namespace ServiceUI_interface_tests
             // For this second cash session the paid price must differ from the total. Compare with
             // the card case, where they must be equal.
             Assert.NotEqual(simulatorStats.TotalPrice, simulatorStats.PayedPrice);
-            Assert.Equal(draveza.model.Payment.EPaymentType.Cash.ToString(), moneyDetails[0].MeanOfPayment);
+            Assert.Contains(moneyDetails[0].MeanOfPayment, _cash);
 
             UITestsFixture.OverloadOldSimulator();
         }
@@ -356,8 +360,8 @@ namespace ServiceUI_interface_tests
             Assert.Single(moneyDetails);
             Assert.Equal(1, moneyDetails[0].Amount);
             Assert.Equal(1, simulatorStats.PayedPrice);
-            Assert.Equal(draveza.model.ExitStatus.QUIT, simulatorStats.Status);
-            Assert.Equal(draveza.model.Payment.EPaymentType.Cash.ToString(), moneyDetails[0].MeanOfPayment);
+            Assert.Equal(draveza.model.ExitStatus.UserCancel, simulatorStats.Status);
+            Assert.Contains(moneyDetails[0].MeanOfPayment, _cash);
 
             WashChoice.ChoiceProgram(j, _driver);
             _driver.FindElement(By.Id("ignore_notification")).Click();
