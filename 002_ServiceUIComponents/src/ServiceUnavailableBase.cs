@@ -25,7 +25,7 @@ namespace ServiceUI.Components
     /// payment session left open. It then polls hardware and services in the background until all
     /// are usable, and returns to the start page.
     /// </summary>
-    public class ServiceUnavailableBase :  ServiceUIComponentBase
+    public class ServiceUnavailableBase :  ServiceUIComponentBase, IDisposable
     {
         private TaskCompletionSource<bool> _signal;
         private bool _disposed;
@@ -235,8 +235,7 @@ namespace ServiceUI.Components
                             Logger.LogCritical("Payment service not available");
                             DravezaServiceCore.SetStatus(Draveza.Protos.CustomTypes.EServiceStatus.OperationalWithIssues);
                             // A payment failure waits UnavailableCheck seconds before the next
-                            // round, so 30 gives a 30 s pause. Other failures loop again with no
-                            // added delay beyond the hardware check's wait of up to 7 seconds.
+                            // round, so 30 gives a 30 s pause, as every other failure does below.
                             await Task.Delay(SystemSettings.Value.UnavailableCheck*1000);
                             continue; //Retry later
                         }
@@ -248,6 +247,10 @@ namespace ServiceUI.Components
                 {
                     Logger.LogError(ex, "Unable to check all services status");
                     available = false;
+                }
+                if (available == false)
+                {
+                    await Task.Delay(SystemSettings.Value.UnavailableCheck * 1000);
                 }
             } while (available == false);
             Logger.LogInformation("All services are up, going back to ATL");

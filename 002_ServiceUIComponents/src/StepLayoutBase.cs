@@ -76,16 +76,14 @@ namespace ServiceUI.Components
             set
             {
                 _customerServicePopupOn = value;
+                // A popup opened again gets a new timer, so the earlier one is disposed first.
+                timerCustomerService?.Dispose();
+                timerCustomerService = null;
                 if (value)
                 {
                     // Closes the popup after 30000 ms (30 s). The callback sets this to false,
                     // which disposes the timer, so it normally fires once.
                     timerCustomerService = new System.Threading.Timer(ClosePopupCustomerService, null, 30000, 30000);
-                }
-                else
-                {
-                    timerCustomerService.Dispose();
-                    timerCustomerService = null;
                 }
             }
         }

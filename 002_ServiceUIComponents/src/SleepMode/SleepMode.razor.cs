@@ -42,9 +42,11 @@ namespace ServiceUI.Components.SleepMode
             if (firstRender)
             {
                 // The match uses the English DayOfWeek name, such as "Monday", ignoring case.
-                // Configured DayName values must be spelled that way.
+                // Configured DayName values must be spelled that way. With no entry for today, the
+                // next enabled day gives the time shown.
                 var sleepModeDay = SleepModeConfiguration.Value.SleepModeDays.
-                    FirstOrDefault(x=>x.DayName.Equals(DateTimeOffset.Now.DayOfWeek.ToString(), StringComparison.OrdinalIgnoreCase));
+                    FirstOrDefault(x=>x.DayName.Equals(DateTimeOffset.Now.DayOfWeek.ToString(), StringComparison.OrdinalIgnoreCase))
+                    ?? FindNextEnabledDay();
 
                 // The sleep page hides the back and language buttons.
                 ScopedGuiService.HideBackButton = true;
@@ -52,13 +54,16 @@ namespace ServiceUI.Components.SleepMode
                  
                 IsLoading = false;
 
-                var now = DateTime.Now;
-                var startTime = now.Date.AddHours(sleepModeDay.StartHour).AddMinutes(sleepModeDay.StartMinute);
-                var endTime = now.Date.AddHours(sleepModeDay.EndHour).AddMinutes(sleepModeDay.EndMinute);
+                if (sleepModeDay != null)
+                {
+                    var now = DateTime.Now;
+                    var startTime = now.Date.AddHours(sleepModeDay.StartHour).AddMinutes(sleepModeDay.StartMinute);
+                    var endTime = now.Date.AddHours(sleepModeDay.EndHour).AddMinutes(sleepModeDay.EndMinute);
 
-                // Only today's end time is shown, as 24-hour HH:mm in the invariant culture. For
-                // example, EndHour 7 and EndMinute 5 show "07:05".
-                DisplayTime = GetString("sleepmode.hours") + " " + endTime.ToString("HH:mm", CultureInfo.InvariantCulture);
+                    // Only the end time is shown, as 24-hour HH:mm in the invariant culture. For
+                    // example, EndHour 7 and EndMinute 5 show "07:05".
+                    DisplayTime = GetString("sleepmode.hours") + " " + endTime.ToString("HH:mm", CultureInfo.InvariantCulture);
+                }
 
                 // State changed inside OnAfterRenderAsync does not re-render by itself, so the
                 // render is requested explicitly to swap the loader for the page.

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 namespace ServiceUI.Components.Start.Index
 {
-    public class TeldazoBase : ServiceUIComponentBase
+    public class TeldazoBase : ServiceUIComponentBase, IDisposable
     {
         private bool _disposed = false;
         [Parameter] public string TouchScreenText { get; set; } = "";
