@@ -216,9 +216,9 @@ namespace ServiceUI.Components
                         "Only one payment mean configured and available : {Type}. Selecting it and going to next step",
                         string.Join(',', onlyType.Types));
 
+                    // True once the mean is validated and the next step opened.
                     if (await ValidatePaymentMean(onlyType))
                     {
-                        await NavigateToNextStep();
                         return;
                     }
                 }
@@ -464,7 +464,7 @@ namespace ServiceUI.Components
                         // clearing IsLoading.
                         stillLoading = true;
                         await NavigateToNextStep();
-                        return false;
+                        return true;
                     }
                     else
                     {
@@ -494,7 +494,7 @@ namespace ServiceUI.Components
             }
 
             ScopedGuiService.HideBackButton = false;
-            return true;
+            return false;
         }
 
         protected Task NoTicket()
@@ -555,8 +555,9 @@ namespace ServiceUI.Components
             {
                 // A type is dropped when every active configured device of that type is disabled.
                 // A type the service reports but no active device has is also dropped, because All
-                // on an empty sequence is true.
-                if (paymentDevices.Where(d => d.Type == type).All(d => d.Disabled))
+                // on an empty sequence is true. So is a type whose limits exclude the amount.
+                var (minAmount, maxAmount) = await PaymentClient.GetMinMaxAmount(type);
+                if (paymentDevices.Where(d => d.Type == type).All(d => d.Disabled) || basketAmount < minAmount || basketAmount > maxAmount)
                 {
                     disabledTypes.Add(type);
                 }

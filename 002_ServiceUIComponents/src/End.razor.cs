@@ -309,6 +309,7 @@ namespace ServiceUI.Components
                 if (activateMachine)
                 {
                     isActivated = await ActivateMachineAsync();
+                    activationError = !isActivated;
                     if (isActivated && Basket.Machine.Type == MachineType.Washer)
                     {
                         Logger.LogInformation($"Activated {isActivated} and try to out of nonoperation for washer");

@@ -123,8 +123,13 @@ namespace ServiceUI.Components
                 return;
             }
             hasGoneToUnavailable = true;
-            FinishPayment().Wait();
-            base.GoToUnavailable(caller, sourceLineNumber, file);
+            // The session is finished on the renderer's context, then the page changes: blocking
+            // here on the asynchronous finish would hold the context the finish needs.
+            _ = InvokeAsync(async () =>
+            {
+                await FinishPayment();
+                base.GoToUnavailable(caller, sourceLineNumber, file);
+            });
         }
 
         protected override void OnInitialized()
@@ -205,7 +210,7 @@ namespace ServiceUI.Components
             try
             {
                 var currentStatus = await PaymentClient.GetStatus();
-                var possibleStatus = new List<EPaymentStatus> { EPaymentStatus.Opened, EPaymentStatus.Suspended };
+                var possibleStatus = new List<EPaymentStatus> { EPaymentStatus.Opened, EPaymentStatus.Error, EPaymentStatus.Suspended };
                 if (possibleStatus.Contains(currentStatus))
                 {
                     await EndPaymentError(paymentType, deviceId);
@@ -464,6 +469,7 @@ namespace ServiceUI.Components
                     var id = machine?.Id ?? "";
                     Logger.LogCritical("Machine {Id} is not available", id);
                     GoToUnavailable();
+                    return;
                 }
                 
                 stepSw.Stop();
@@ -532,6 +538,7 @@ namespace ServiceUI.Components
                         List<EPaymentStatus> possibleStatus = new List<EPaymentStatus>{ EPaymentStatus.None, EPaymentStatus.Closed, EPaymentStatus.Suspended};
                         Logger.LogCritical("Payment status invalid ! current status {Status}, should be {Waited}",Context.PaymentStatus,string.Join(',', possibleStatus));
                         GoToUnavailable();
+                        return;
                     }
 
                     Context.PaymentStatus = EPaymentStatus.Opened;

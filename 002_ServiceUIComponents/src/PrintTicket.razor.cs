@@ -162,10 +162,10 @@ namespace ServiceUI.Components
             {
                 using (var client = new HttpClient())
                 {
-                    // Each response must return 200 for the service to count as reachable. Any
-                    // other status leaves networkAvailable false, and a request failure is caught
-                    // below.
-                    var tasks = new[] { client.GetAsync("https://service.example") };
+                    // The URL of SystemSettings.CheckNetworkViaUrl must answer 200 for the network
+                    // to count as reachable. Any other status leaves networkAvailable false, and a
+                    // request failure is caught below.
+                    var tasks = new[] { client.GetAsync(SystemSettings.Value.CheckNetworkViaUrl) };
 
                     await Task.WhenAll(tasks);
 

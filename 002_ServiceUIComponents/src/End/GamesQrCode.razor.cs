@@ -24,6 +24,8 @@ namespace ServiceUI.Components.End
 					IsLoading = true;
 					Logger.LogInformation("User click on: Ignore Games");
 					Logger.LogInformation("End Games");
+					// Once the end page has cleared the transaction there is nothing to record.
+					if (Context.CurrentTransaction != null)
 					{
 						Context.CurrentTransaction.Optin = new OptinType()
 						{

@@ -20,6 +20,8 @@ namespace ServiceUI.Components.End
 					Logger.LogInformation("User click on: Ignore NewsLetter");
 
 					Logger.LogInformation("End NewsLetter");
+					// Once the end page has cleared the transaction there is nothing to record.
+					if (Context.CurrentTransaction != null)
 					{
 						// Declining the newsletter records the opt-in as not accepted.
 						Context.CurrentTransaction.Optin = new OptinType()

@@ -1,0 +1,131 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using Xunit;
+
+namespace kiosk.tests
+{
+    /// <summary>
+    /// Payment means, the payment page and its popups, opt-in and end page, on the simulators: the
+    /// payment simulator writes each session step to /draveza/simulator/payment.txt and the
+    /// statistics simulator the last transaction to /draveza/simulator/statistics/stats.json.
+    /// </summary>
+    [Collection("kiosk")]
+    public class PaymentTests
+    {
+        private const string PaymentLog = "/draveza/simulator/payment.txt";
+        private const string Stats = "/draveza/simulator/statistics/stats.json";
+
+        private static Kiosk StartKiosk(Dictionary<string, string> settings = null)
+        {
+            File.Delete(PaymentLog);
+            File.Delete(Stats);
+            return new Kiosk(settings);
+        }
+
+        /// <summary>
+        /// Dryer 5, high temperature, 20 minutes: 1.90 off-peak, 2.00 at peak hours.
+        /// </summary>
+        private static void ChooseDryCycle(Browser browser)
+        {
+            browser.Open();
+            browser.Click(".index-content");
+            browser.Click(".main-service.dry");
+            browser.WaitForPath("/drychoosemachine");
+            browser.ClickText(".btn-whiteBlue", "N°5");
+            browser.WaitForPath("/drychoosetemperature");
+            browser.ClickText(".choix-temp", "Haute");
+            browser.WaitForPath("/drychooseduration");
+            browser.ClickText(".btn-whiteBlue", "20 MIN");
+        }
+
+        private static JsonElement LastTransaction() => JsonDocument.Parse(File.ReadAllText(Stats)).RootElement;
+
+        private static void FinishAtTheEndPage(Browser browser, string machine)
+        {
+            browser.WaitForPath("/optin", 30);
+            browser.Screenshot("optin");
+            browser.ClickText(".draveza-btn", "Suivant");
+            browser.WaitForPath("/end");
+            browser.WaitForText("Remplissez la machine");
+            browser.WaitForText("N°" + machine);
+            browser.Screenshot("end");
+            browser.WaitForPath("/", 30);
+        }
+
+        [Fact]
+        public void PaidDryByCash()
+        {
+            using var kiosk = StartKiosk();
+            using var browser = new Browser();
+            ChooseDryCycle(browser);
+            browser.WaitForPath("/choosepaymentmean");
+            var price = browser.Find("#step-indicator-price").Text;
+            browser.Screenshot("choosepaymentmean");
+
+            browser.ClickText(".payment-mean-btn", "Billets");
+            browser.WaitForPath("/payment");
+            browser.WaitForText("Montant accepté");
+            browser.Screenshot("payment-cash");
+            browser.ClickText(".draveza-btn", "Payer");
+            browser.WaitForText("La machine ne rend pas la monnaie");
+            browser.Screenshot("payment-cash-popup");
+            FinishAtTheEndPage(browser, "5");
+
+            Assert.Contains(price, new[] { "1.90 €", "2.00 €" });
+            var amount = price.Split(' ')[0];
+            // Bills start at 5.00, more than is due: only the coins are offered.
+            Assert.Equal(new[] { $"opened({amount})-Coin", "suspended", "refund(0.00)", "closed" }, File.ReadAllLines(PaymentLog));
+            var transaction = LastTransaction();
+            Assert.Equal("Dryer", transaction.GetProperty("Type").GetString());
+            Assert.Equal(decimal.Parse(amount, System.Globalization.CultureInfo.InvariantCulture), transaction.GetProperty("TotalPrice").GetDecimal());
+            Assert.True(transaction.GetProperty("PayedPrice").GetDecimal() >= transaction.GetProperty("TotalPrice").GetDecimal());
+            Assert.Equal(0, transaction.GetProperty("Status").GetInt32());
+            Assert.Equal("Coin", transaction.GetProperty("MoneyDetails")[0].GetProperty("MeanOfPayment").GetString());
+        }
+
+        [Fact]
+        public void RefusedPaymentThenAnotherMean()
+        {
+            using var kiosk = StartKiosk(new Dictionary<string, string> { ["Simulator__Payment__PaymentError"] = "true" });
+            using var browser = new Browser();
+            ChooseDryCycle(browser);
+
+            browser.WaitForPath("/choosepaymentmean");
+            browser.ClickText(".payment-mean-btn", "Carte bancaire");
+            browser.WaitForPath("/payment");
+            browser.ClickText(".draveza-btn", "Payer");
+            browser.WaitForText("Paiement refusé");
+            browser.Screenshot("payment-refused");
+            browser.ClickText(".payment-refused-control .draveza-btn", "Changer de moyen de paiement");
+            browser.WaitForPath("/choosepaymentmean");
+
+            browser.ClickText(".payment-mean-btn", "Billets");
+            browser.WaitForPath("/payment");
+            browser.ClickText(".draveza-btn", "Payer");
+            browser.WaitForText("Paiement refusé");
+
+            var log = File.ReadAllLines(PaymentLog);
+            Assert.StartsWith("opened(", log[0]);
+            Assert.EndsWith("-CreditCard", log[0]);
+            Assert.Equal("closed", log[1]);
+            Assert.EndsWith("-Coin", log[2]);
+        }
+
+        [Fact]
+        public void SinglePaymentMeanIsTakenByItself()
+        {
+            using var kiosk = StartKiosk(new Dictionary<string, string>
+            {
+                ["Simulator__Payment__PaymentTypes__0__Type"] = "CreditCard",
+                ["Simulator__Payment__PaymentTypes__1__Active"] = "false",
+                ["Simulator__Payment__PaymentTypes__2__Active"] = "false"
+            });
+            using var browser = new Browser();
+            ChooseDryCycle(browser);
+
+            browser.WaitForPath("/payment");
+            browser.WaitForText("Détail de la commande");
+        }
+    }
+}
