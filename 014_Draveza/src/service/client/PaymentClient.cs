@@ -434,10 +434,10 @@ namespace draveza.service.client
                 foreach (var e in (await _client.GetAvailablePaymentDevicesAsync(new Empty(), cancellationToken: token)).PaymentTypes)
                 {
                     _logger.Info($"GetAvailablePaymentDevices: {e}");
-                    // Each proto value is cast to the model enum by its numeric value. An empty
-                    // reply gives an empty list, while null means the service could not be reached
-                    // or the call failed.
-                    eList.Add((draveza.model.Payment.EPaymentType)e);
+                    // Each proto value is mapped to the model enum by name. An empty reply gives an
+                    // empty list, while null means the service could not be reached or the call
+                    // failed.
+                    eList.Add(e.ToModel());
                 }
                 return eList;
             }
@@ -955,26 +955,13 @@ namespace draveza.service.client
                     var t = _tokenStatus.Token;
                     using AsyncServerStreamingCall<PaymentStatusMessage> call = _client.ListenStatusChanged(new Empty(), cancellationToken: t);
 
-                    var status = call.GetStatus();
-                    if (status.StatusCode == StatusCode.Cancelled || status.StatusCode == StatusCode.OK ||
-                        status.StatusCode == StatusCode.Unavailable)
-                    {
-                        _logger.Debug("ListenStatus : cancelled : stream status {Status}", status.StatusCode);
-                        return;
-                    }
-
+                    // The loop ends when the service completes the stream; cancelling the token
+                    // ends it by throwing.
                     await foreach (var response in call.ResponseStream.ReadAllAsync(t))
                     {
                         _logger.Trace("StatusChanged : {Status}", response.Status);
 
                         OnStatusChangedEvent?.Invoke(status: response.Status.ToModel());
-
-                        if (status.StatusCode == StatusCode.Cancelled || status.StatusCode == StatusCode.OK ||
-                            status.StatusCode == StatusCode.Unavailable)
-                        {
-                            _logger.Debug("ListenStatus : cancelled : stream status {Status}", status.StatusCode);
-                            break;
-                        }
                     }
                 }
                 catch (RpcException ex)

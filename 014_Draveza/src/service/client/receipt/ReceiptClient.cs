@@ -100,7 +100,7 @@ namespace draveza.service.client.receipt
             {
                 var ret = await _client.OutputReceiptAsync(new OutputReceiptMessage
                 {
-                    TransactionId = transactionId, Method = method, Parameters = parameters
+                    TransactionId = transactionId, Method = method, Parameters = parameters ?? ""
                 }, cancellationToken: token);
 
                 _logger.Info("Output receipt for transaction Id " + transactionId + " with method " + method);
