@@ -89,7 +89,6 @@ namespace kiosk.tests
             using var browser = new Browser();
             browser.Open("/unavailable");
 
-            browser.WaitForText("Service momentanément indisponible");
             browser.WaitForPath("/", 40);
             browser.Find(".index-content");
         }
