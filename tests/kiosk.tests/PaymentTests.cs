@@ -53,6 +53,66 @@ namespace kiosk.tests
             browser.WaitForPath("/", 30);
         }
 
+        /// <summary>
+        /// The one-click washer programs of machine 1 at 40°C, in the peak and off-peak files.
+        /// </summary>
+        private static IEnumerable<string> OneClickPrices()
+        {
+            foreach (var file in new[] { "programs-peak.json", "programs-offpeak.json" })
+            {
+                var programs = JsonDocument.Parse(File.ReadAllText(Path.Combine(Kiosk.RepoRoot, "draveza-root", "static", "configuration", file))).RootElement;
+                foreach (var machine in programs.GetProperty("Machines").EnumerateArray())
+                {
+                    foreach (var program in machine.GetProperty("Programs").EnumerateArray())
+                    {
+                        if (machine.GetProperty("Id").GetString() == "1" && program.GetProperty("OneClick").GetBoolean() && program.GetProperty("Temperature").GetString() == "40")
+                        {
+                            var price = program.GetProperty("Price").GetDecimal();
+                            foreach (var addOn in program.GetProperty("AddOns").EnumerateArray())
+                            {
+                                foreach (var value in addOn.EnumerateObject())
+                                {
+                                    price += value.Value.GetDecimal();
+                                }
+                            }
+                            yield return price.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
+                        }
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void PaidWashByCard()
+        {
+            using var kiosk = StartKiosk(new Dictionary<string, string> { ["Simulator__Payment__AmountSlice"] = "100" });
+            using var browser = new Browser();
+            browser.Open();
+            browser.Click(".index-content");
+            browser.Click(".main-service.wash");
+            browser.WaitForPath("/washoneclick");
+            browser.ClickText(".one-click-prg", "Machine n°1");
+            browser.WaitForPath("/washgetnotification");
+            browser.ClickText(".draveza-btn", "Ignorer");
+            browser.WaitForPath("/choosepaymentmean");
+            var amount = browser.Find("#step-indicator-price").Text.Split(' ')[0];
+            Assert.Contains(amount, OneClickPrices());
+
+            browser.ClickText(".payment-mean-btn", "Carte bancaire");
+            browser.WaitForPath("/payment");
+            browser.ClickText(".draveza-btn", "Payer");
+            browser.WaitForText("Insérez ou présentez votre carte");
+            browser.Screenshot("payment-card-popup");
+            FinishAtTheEndPage(browser, "1");
+
+            Assert.Equal(new[] { $"opened({amount})-CreditCard", "suspended", "closed" }, File.ReadAllLines(PaymentLog));
+            var transaction = LastTransaction();
+            Assert.Equal("Washer", transaction.GetProperty("Type").GetString());
+            Assert.Equal(amount, transaction.GetProperty("PayedPrice").GetDecimal().ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
+            Assert.Equal("CreditCard", transaction.GetProperty("MoneyDetails")[0].GetProperty("MeanOfPayment").GetString());
+            Assert.Equal(0, transaction.GetProperty("Status").GetInt32());
+        }
+
         [Fact]
         public void PaidDryByCash()
         {
