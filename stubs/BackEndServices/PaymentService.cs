@@ -66,6 +66,15 @@ namespace BackEndServices
             return Task.FromResult(reply);
         }
 
+        /// <summary>
+        /// A usable device of the type takes any amount; a type with none takes nothing.
+        /// </summary>
+        public override Task<PaymentMinMaxAmountMessage> GetMinMaxAmount(PaymentType request, ServerCallContext context)
+        {
+            var usable = Usable.Any(d => d.Type.ToProto() == request.PaymentType_);
+            return Task.FromResult(new PaymentMinMaxAmountMessage { Min = 0m, Max = usable ? long.MaxValue : 0m });
+        }
+
         public override Task<PaymentStatusMessage> GetStatus(Empty request, ServerCallContext context)
         {
             lock (_lock)
