@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Logging;
@@ -42,6 +43,30 @@ namespace ServiceUI.Components
         /// </summary>
         protected bool? IsValid;
 
+
+        /// <summary>
+        /// Lists the supported countries, those of CustomSortFirst first and in its order, the
+        /// others by name; starts from the number and country given, else from the country of the
+        /// kiosk's phone prefix, else the first of the list.
+        /// </summary>
+        protected override void OnInitialized()
+        {
+            base.OnInitialized();
+            Countries = CountryService.GetSupportedCountries()
+                .Select(CountryService.GetCountryModel)
+                .Where(c => c != null)
+                .OrderBy(c => CustomSortFirst.Contains(c.Code) ? CustomSortFirst.IndexOf(c.Code) : CustomSortFirst.Count)
+                .ThenBy(c => c.Name)
+                .ToList();
+            if (string.IsNullOrEmpty(PhoneNumber))
+            {
+                PhoneNumber = InitialValue;
+            }
+            var prefix = LocalizationInformation.Value.PhonePrefix?.TrimStart('+');
+            SetSelectedCountry(SelectedCountry
+                ?? Countries.FirstOrDefault(c => c.PhoneCode?.TrimStart('+') == prefix)
+                ?? Countries.FirstOrDefault());
+        }
 
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
