@@ -41,7 +41,7 @@ namespace ServiceUI.Components
                     }
                     break;
                 case "UpLvl":
-                    if (CurrentLevel < CurrentKeyboard.Levels.Count)
+                    if (CurrentLevel < CurrentKeyboard.Levels.Count - 1)
                     {
                         CurrentLevel++;
                     }
