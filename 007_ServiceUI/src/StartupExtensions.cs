@@ -86,6 +86,8 @@ namespace ServiceUI
             services.Configure<I18nOptions>(configuration.GetSection("i18n"));
             services.Configure<SimulatorOpt>(configuration.GetSection("Simulator"));
             services.Configure<Localization>(configuration.GetSection("Localization"));
+            // Two pages ask for the model's class (its PhonePrefix), bound from the same section.
+            services.Configure<draveza.model.configuration.global.LocalizationModel>(configuration.GetSection("Localization"));
             // These subsections are also bound on their own, so they can be injected without the
             // whole UiConfiguration.
             services.Configure<SleepModeConfiguration>(configuration.GetSection("UiConfiguration:SleepModeConfiguration"));
