@@ -68,6 +68,23 @@ namespace kiosk.tests
             return true;
         }, seconds);
 
+        /// <summary>
+        /// Types on the page's virtual keyboard, one key per character ('<' is the back key).
+        /// </summary>
+        public void Type(string keys)
+        {
+            foreach (var key in keys)
+            {
+                var label = key == '<' ? "⌫" : key.ToString();
+                Wait(d =>
+                {
+                    var button = d.FindElements(By.CssSelector(".virtual-keyboard-button")).FirstOrDefault(e => e.Displayed && e.Text.Trim() == label);
+                    button?.Click();
+                    return button != null;
+                });
+            }
+        }
+
         public void WaitForPath(string path, int seconds = 20) => Wait(d => new Uri(d.Url).AbsolutePath.TrimEnd('/') == path.TrimEnd('/'), seconds);
 
         public void WaitForText(string text, int seconds = 20) => Wait(d => d.FindElement(By.TagName("body")).Text.Contains(text), seconds);

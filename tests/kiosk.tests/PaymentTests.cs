@@ -173,6 +173,58 @@ namespace kiosk.tests
         }
 
         [Fact]
+        public void PromoCodeLowersThePriceOnlyWhenValid()
+        {
+            using var kiosk = StartKiosk();
+            using var browser = new Browser();
+            ChooseDryCycle(browser);
+            browser.WaitForPath("/choosepaymentmean");
+            var price = decimal.Parse(browser.Find("#step-indicator-price").Text.Split(' ')[0], System.Globalization.CultureInfo.InvariantCulture);
+            browser.ClickText(".payment-mean-btn", "Carte bancaire");
+            browser.WaitForPath("/payment");
+
+            browser.ClickText(".promo-code-content", "code promo");
+            browser.Type("NOPE");
+            browser.ClickText(".validate-btn .draveza-btn", "OK");
+            browser.WaitForText("Code promo invalide");
+            browser.Screenshot("promo-code-invalid");
+
+            browser.Type("<<<<PROMO1");
+            browser.ClickText(".validate-btn .draveza-btn", "OK");
+            // The simulated back office's PROMO1 voucher is worth 1.00.
+            var discounted = (price - 1.00m).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + " €";
+            browser.Wait(d => browser.Find(".total").Text.Contains(discounted));
+            browser.Screenshot("promo-code-valid");
+        }
+
+        [Fact]
+        public void EmailReceiptNeedsAValidAddress()
+        {
+            using var kiosk = StartKiosk(new Dictionary<string, string> { ["Simulator__Payment__AmountSlice"] = "100" });
+            using var browser = new Browser();
+            ChooseDryCycle(browser);
+            browser.WaitForPath("/choosepaymentmean");
+            browser.ClickText(".payment-mean-btn", "Carte bancaire");
+            browser.WaitForPath("/payment");
+
+            browser.ClickText(".draveza-btn", "Payer avec ticket");
+            browser.ClickText(".control", "E-mail");
+            browser.Type("BAD");
+            browser.ClickText(".validate-btn .draveza-btn", "Valider");
+            browser.WaitForText("Adresse e-mail invalide");
+            browser.Screenshot("email-invalid");
+
+            browser.Type("@EXAMPLE.FR");
+            browser.ClickText(".validate-btn .draveza-btn", "Valider");
+            browser.WaitForText("Insérez ou présentez votre carte");
+            FinishAtTheEndPage(browser, "5");
+
+            var transaction = LastTransaction();
+            Assert.Equal("Email", transaction.GetProperty("ReceiptType").GetString());
+            Assert.Equal("bad@example.fr", transaction.GetProperty("ReceiptEmail").GetString());
+        }
+
+        [Fact]
         public void SinglePaymentMeanIsTakenByItself()
         {
             using var kiosk = StartKiosk(new Dictionary<string, string>
