@@ -39,6 +39,21 @@ namespace kiosk.tests
             browser.ClickText(".btn-whiteBlue", "20 MIN");
         }
 
+        /// <summary>
+        /// The first one-click program of washer 1 (40°C), without SMS, up to the payment means.
+        /// </summary>
+        internal static void ChooseOneClickWash(Browser browser)
+        {
+            browser.Open();
+            browser.Click(".index-content");
+            browser.Click(".main-service.wash");
+            browser.WaitForPath("/washoneclick");
+            browser.ClickText(".one-click-prg", "Machine n°1");
+            browser.WaitForPath("/washgetnotification");
+            browser.ClickText(".draveza-btn", "Ignorer");
+            browser.WaitForPath("/choosepaymentmean");
+        }
+
         private static JsonElement LastTransaction() => JsonDocument.Parse(File.ReadAllText(Stats)).RootElement;
 
         private static void FinishAtTheEndPage(Browser browser, string machine)
@@ -87,14 +102,7 @@ namespace kiosk.tests
         {
             using var kiosk = StartKiosk(new Dictionary<string, string> { ["Simulator__Payment__AmountSlice"] = "100" });
             using var browser = new Browser();
-            browser.Open();
-            browser.Click(".index-content");
-            browser.Click(".main-service.wash");
-            browser.WaitForPath("/washoneclick");
-            browser.ClickText(".one-click-prg", "Machine n°1");
-            browser.WaitForPath("/washgetnotification");
-            browser.ClickText(".draveza-btn", "Ignorer");
-            browser.WaitForPath("/choosepaymentmean");
+            ChooseOneClickWash(browser);
             var amount = browser.Find("#step-indicator-price").Text.Split(' ')[0];
             Assert.Contains(amount, OneClickPrices());
 

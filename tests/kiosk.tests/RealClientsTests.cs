@@ -58,14 +58,7 @@ namespace kiosk.tests
                 await Task.Delay(3000);
                 using var kiosk = new Kiosk(SimulatorsOff);
                 using var browser = new Browser();
-                browser.Open();
-                browser.Click(".index-content");
-                browser.Click(".main-service.wash");
-                browser.WaitForPath("/washoneclick");
-                browser.ClickText(".one-click-prg", "Machine n°1");
-                browser.WaitForPath("/washgetnotification");
-                browser.ClickText(".draveza-btn", "Ignorer");
-                browser.WaitForPath("/choosepaymentmean");
+                PaymentTests.ChooseOneClickWash(browser);
                 browser.ClickText(".payment-mean-btn", "Carte bancaire");
                 browser.WaitForPath("/payment");
                 browser.ClickText(".draveza-btn", "Payer");
