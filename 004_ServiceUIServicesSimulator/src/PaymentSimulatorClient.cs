@@ -316,7 +316,7 @@ namespace ServiceUI.Services.Simulator
 
         var slice = Options.Payment.AmountSlice;
         // Single shot: after one EnterAmoutIn delay each type reports its share, and
-        // CLOSED_SESSION is raised once per type.
+        // Closed is raised once per type.
         if (slice >= amount)
         {
           await Task.Delay(Options.Payment.EnterAmoutIn, currentSessionTokenSrc.Token);
@@ -334,7 +334,7 @@ namespace ServiceUI.Services.Simulator
           // Each round reports slice/count per type. For example, amount 10, slice 4 and two types
           // give 2 per type per round over 3 rounds, 12 in total. A slice of zero or less never
           // reaches the amount, so the loop then ends only by cancellation. Only the event reports
-          // CLOSED_SESSION; currentStatus stays OPENED_SESSION.
+          // Closed; currentStatus stays Opened.
           var enteredAmount = 0m;
           while (enteredAmount < amount)
           {
