@@ -241,7 +241,7 @@ namespace ServiceUI.Components
                 return;
             }
 
-            Context.PaymentStatus = EPaymentStatus.None;
+            Context.PaymentStatus = EPaymentStatus.Closed;
             IsPaymentRefused = true;
             ScopedGUIService.IsPaying = false;
             ScopedGUIService.IsTimeoutEnabled = true;

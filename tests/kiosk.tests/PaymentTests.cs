@@ -18,6 +18,7 @@ namespace kiosk.tests
 
         private static Kiosk StartKiosk(Dictionary<string, string> settings = null)
         {
+            Directory.CreateDirectory(Path.GetDirectoryName(Stats));
             File.Delete(PaymentLog);
             File.Delete(Stats);
             return new Kiosk(settings);
@@ -173,11 +174,15 @@ namespace kiosk.tests
             browser.ClickText(".draveza-btn", "Payer");
             browser.WaitForText("Paiement refusé");
 
-            var log = File.ReadAllLines(PaymentLog);
+            // "Réessayer" opens a new session for the same amount with the same mean.
+            browser.ClickText(".payment-refused-control .draveza-btn", "Réessayer");
+            var log = browser.Wait(_ => File.ReadAllLines(PaymentLog) is var lines && lines.Length >= 5 ? lines : null);
             Assert.StartsWith("opened(", log[0]);
             Assert.EndsWith("-CreditCard", log[0]);
             Assert.Equal("closed", log[1]);
             Assert.EndsWith("-Coin", log[2]);
+            Assert.Equal("closed", log[3]);
+            Assert.Equal(log[2], log[4]);
         }
 
         [Fact]
