@@ -20,7 +20,7 @@ namespace desktop.tests
 {
     public class LauncherTests
     {
-        private const string Archive = "patch_script_1.0.0_1.1.0_a1.zip";
+        private const string Archive = "patch_script_1.0.0_1.1.0.zip";
 
         /// <summary>
         /// A launcher root: the scripts, shutdown.json and a telemetry configuration whose
@@ -72,7 +72,7 @@ namespace desktop.tests
             if (archive)
             {
                 using var zip = ZipFile.Open(Path.Combine(folder, "data", Archive), ZipArchiveMode.Create);
-                using var writer = new StreamWriter(zip.CreateEntry("patch_script_1.0.0_1.1.0_a1.sh").Open());
+                using var writer = new StreamWriter(zip.CreateEntry("patch_script_1.0.0_1.1.0.sh").Open());
                 writer.Write("#!/bin/sh\n" + script + "\n");
             }
             var parameters = JsonSerializer.Serialize(new { Path = "/remote/" + Archive, MinimumVersion = "1.0.0", InstallationDate = today });

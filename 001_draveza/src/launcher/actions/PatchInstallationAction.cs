@@ -131,7 +131,7 @@ namespace draveza.launcher.actions
 
                 var patchFolderPath = _projectInformation.GetPatchFolder();
 
-                var info = PatchInfo.ParsePatchArchiveName(fileName);//should work, else exception and it's normal
+                var info = PatchInfo.ParsePatchArchiveName(baseFilename);//should work, else exception and it's normal
                 info.PlanedInstallationDate = plannedInstallationDate;
                 info.ActualInstallationDate = DateTime.Now;
 
