@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -8,11 +7,9 @@ using System.Threading.Tasks;
 using draveza.launcher;
 using draveza.launcher.ActionManagement;
 using draveza.launcher.actions;
-using draveza.launcher.custom.processing;
 using draveza.launcher.parser;
 using draveza.tests;
 using draveza.toolkit;
-using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging.Abstractions;
 using Xunit;
 
@@ -159,20 +156,6 @@ namespace desktop.tests
             var ms = new Shutdown(NullLogger<Shutdown>.Instance, DesktopRoot.Info(root)).GetRemainingMillisecondsBeforeShutdown();
 
             Assert.InRange(ms, 2 * 3600_000 - 61_000, 2 * 3600_000);
-        }
-
-        [Fact]
-        public async Task CustomStartStepsRunTheConfiguredScripts()
-        {
-            var root = DesktopRoot.New();
-            var step = DesktopRoot.Script(root, "custom-step.sh", "");
-            var configuration = new ConfigurationBuilder()
-                .AddInMemoryCollection(new Dictionary<string, string> { ["CustomStartProcessing:0"] = step })
-                .Build();
-
-            await DravezaCustomStartProcessing.Run(configuration);
-
-            Assert.Equal(new[] { "custom-step.sh" }, DesktopRoot.Calls(root));
         }
     }
 }

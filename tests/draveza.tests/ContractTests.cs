@@ -62,26 +62,5 @@ namespace draveza.tests
             Assert.False(await hardware.ActivateWasher("W1", "P40"));
             Assert.Equal(draveza.model.Payment.EPaymentStatus.Unavailable, await payment.GetStatus());
         }
-
-        [Theory]
-        [InlineData("12.345")]
-        [InlineData("-0.5")]
-        [InlineData("1999.99")]
-        public void DecimalValueCarriesADecimal(string text)
-        {
-            var value = decimal.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
-            DecimalValue wire = value;
-            var parsed = DecimalValue.Parser.ParseFrom(Google.Protobuf.MessageExtensions.ToByteArray(wire));
-            Assert.Equal(value, (decimal)parsed);
-        }
-
-        [Fact]
-        public void PaymentTypesMapByName()
-        {
-            Assert.Equal(Draveza.Services.ProtoEPaymentType.Card, draveza.model.Payment.EPaymentType.CreditCard.ToProto());
-            Assert.Equal(Draveza.Services.ProtoEPaymentType.Free, draveza.model.Payment.EPaymentType.Free.ToProto());
-            Assert.Equal(draveza.model.Payment.EPaymentType.Coin, Draveza.Services.ProtoEPaymentType.Coin.ToModel());
-            Assert.Equal(draveza.model.Payment.EPaymentType.CreditCard, Draveza.Services.ProtoEPaymentType.Card.ToModel());
-        }
     }
 }

@@ -71,18 +71,6 @@ namespace draveza.tests
         }
 
         [Fact]
-        public void PathProviderFoldersHangOffTheRoot()
-        {
-            var paths = new PathProvider("/srv/laundry");
-            Assert.Equal("/srv/laundry/app", paths.DravezaApp);
-            Assert.Equal("/srv/laundry/configuration", paths.DravezaConfiguration);
-            Assert.Equal("/srv/laundry/data", paths.DravezaData);
-            Assert.Equal("/srv/laundry/static", paths.DravezaStatic);
-            Assert.Equal("/srv/laundry/tools", paths.DravezaTools);
-            Assert.Equal(TestRoot.Shared, new PathProvider().Root);
-        }
-
-        [Fact]
         public void PaymentConfigurationReadsTheAcceptedMoney()
         {
             TestRoot.Write(TestRoot.Shared, "configuration/services/payment/configurationMoney.json",

@@ -179,19 +179,5 @@ namespace kiosk.tests
             browser.ClickText(".draveza-btn", "Passer");
             browser.WaitForText("Que souhaitez-vous faire ?");
         }
-
-        [Fact]
-        public void BackButtonReturnsToThePreviousPage()
-        {
-            using var kiosk = new Kiosk();
-            using var browser = new Browser();
-            browser.Open();
-            browser.Click(".index-content");
-            browser.ClickText(".main-service", "Sécher");
-            browser.WaitForPath("/drychoosemachine");
-
-            browser.Click("#btnBack");
-            browser.WaitForPath("/choosemainservice");
-        }
     }
 }

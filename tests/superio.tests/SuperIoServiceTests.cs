@@ -8,8 +8,6 @@ using draveza.service.client.superIo;
 using draveza.services.client;
 using Draveza.Protos.CustomTypes;
 using Draveza.Services;
-using Grpc.Core;
-using Grpc.Net.Client;
 using Microsoft.Extensions.Logging.Abstractions;
 using Xunit;
 
@@ -90,24 +88,6 @@ namespace superio.tests
 
             Assert.True(await client.ResumeAsync(Coin, 1.2m));
             Assert.Equal(new MoneyInsertedEvent(Coin, 1.2m), await client.WaitMoneyInsertedAsync(Within(10)));
-        }
-
-        [Fact]
-        public async Task RequestsTheDevicesCannotServeComeBackWithTheirKind()
-        {
-            await using var host = await SuperIoHost.StartAsync();
-            await using var client = await PaymentClient(host);
-            using var channel = GrpcChannel.ForAddress($"http://127.0.0.1:{host.Port}");
-            var generated = new SuperIoPayment.SuperIoPaymentClient(channel);
-
-            var refund = await Assert.ThrowsAsync<RpcException>(async () =>
-                await generated.RefundAsync(new SuperIoDeviceAmountMessage { DeviceId = Coin, Amount = 1m }));
-            Assert.Equal(StatusCode.Unimplemented, refund.StatusCode);
-            Assert.Equal("Cannot refund Mars coin acceptor", refund.Status.Detail);
-
-            var unknown = await Assert.ThrowsAsync<RpcException>(() => client.OpenAsync("Verifone", 1m));
-            Assert.Equal(StatusCode.InvalidArgument, unknown.StatusCode);
-            Assert.Contains("Available ids : MarsCoin", unknown.Status.Detail);
         }
 
         [Theory]

@@ -216,8 +216,8 @@ namespace draveza.service.superio.ApiEntries
                 case ProtoEInputRelay.Sw9Gnd:
                     return draveza.service.superio.Infrastructure.superIoBoard.EIOCommand.eCMD_GetSWGND9State;
                 default:
-                    // Any input id missing from this switch throws. ExceptionInterceptor reports
-                    // it to the client as Unimplemented.
+                    // Any input id missing from this switch throws. The exception is not an
+                    // RpcException, so gRPC reports it to the client as an Unknown status.
                     throw new NotImplementedException($"Unsupported input relay {relay}");
             }
         }

@@ -8,11 +8,8 @@ using Microsoft.Extensions.Logging;
 namespace draveza.service.superio.Infrastructure.Middlewares
 {
     /// <summary>
-    /// Logs the start, the end and the failure of every gRPC call by its method path, and hands a
-    /// failure to the client with its message and a status that tells its kind: InvalidArgument for
-    /// an ArgumentException (e.g. an unknown device id), Unimplemented for an operation the device
-    /// or the service does not offer (NotSupportedException, NotImplementedException), Internal for
-    /// anything else. An RpcException and a cancelled call pass unchanged.
+    /// Logs the start, the end and the failure of every gRPC call by its method path. A failure
+    /// goes on unchanged to gRPC.
     /// </summary>
     public class ExceptionInterceptor : Interceptor
     {
@@ -32,9 +29,10 @@ namespace draveza.service.superio.Infrastructure.Middlewares
                 _logger.LogRequestEnd(context.Method);
                 return response;
             }
-            catch (Exception ex) when (ex is not RpcException and not OperationCanceledException)
+            catch (Exception ex)
             {
-                throw ToRpcException(context, ex);
+                _logger.LogRequestError(context.Method, ex);
+                throw;
             }
         }
 
@@ -46,22 +44,11 @@ namespace draveza.service.superio.Infrastructure.Middlewares
                 await continuation(request, responseStream, context);
                 _logger.LogRequestEnd(context.Method);
             }
-            catch (Exception ex) when (ex is not RpcException and not OperationCanceledException)
+            catch (Exception ex)
             {
-                throw ToRpcException(context, ex);
+                _logger.LogRequestError(context.Method, ex);
+                throw;
             }
-        }
-
-        private RpcException ToRpcException(ServerCallContext context, Exception ex)
-        {
-            _logger.LogRequestError(context.Method, ex);
-            var code = ex switch
-            {
-                ArgumentException => StatusCode.InvalidArgument,
-                NotSupportedException or NotImplementedException => StatusCode.Unimplemented,
-                _ => StatusCode.Internal,
-            };
-            return new RpcException(new Status(code, ex.Message, ex));
         }
     }
 }
