@@ -61,10 +61,10 @@ namespace desktop.tests
         /// A Ready_ patch order of today, as the telemetry service leaves it: action.json and,
         /// unless left out, the archive in data/ with the patch script inside.
         /// </summary>
-        private static string ReadyOrder(string root, string script, int retries, bool archive = true)
+        private static string ReadyOrder(string root, string script, int retries, bool archive = true, DateTime? orderDay = null)
         {
             var today = DateTime.Today.ToString("yyyy-MM-dd");
-            var folder = Path.Combine(root, "data", "actions", today, "Ready_PatchInstallation_A1_" + Guid.NewGuid());
+            var folder = Path.Combine(root, "data", "actions", (orderDay ?? DateTime.Today).ToString("yyyy-MM-dd"), "Ready_PatchInstallation_A1_" + Guid.NewGuid());
             Directory.CreateDirectory(Path.Combine(folder, "data"));
             if (archive)
             {
@@ -119,6 +119,17 @@ namespace desktop.tests
 
             Assert.True(Directory.Exists(folder));
             Assert.Equal(2, RetriesLeft(folder));
+        }
+
+        [Fact]
+        public async Task OrderOfLastDecemberIsNotTakenForAFutureOne()
+        {
+            var root = LauncherRoot();
+            var folder = ReadyOrder(root, "exit 0", 3, orderDay: new DateTime(DateTime.Today.Year - 1, 12, 31));
+
+            await Update(root);
+
+            Assert.True(Directory.Exists(Renamed(folder, "Done")));
         }
 
         [Fact]

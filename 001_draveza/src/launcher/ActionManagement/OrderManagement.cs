@@ -39,11 +39,13 @@ namespace draveza.launcher.ActionManagement
         {
             // Fire-and-forget: Update returns at once and the outcome arrives only through
             // OnUpdateFinishedEvent, raised on a thread-pool thread. An exception outside
-            // ProcessAction ends the task without raising the event.
+            // ProcessAction is logged and the event is raised with false.
             Task.Run(async () => 
             {
+                bool isFinished = false;
+                try
+                {
                 string ordersFolderPath = _telemetryParser.Configuration.Folder.ActionsFolderPath;
-                int currentDayOfYear = DateTime.Now.DayOfYear;
 
                 foreach(string orderFolder in Directory.GetDirectories(ordersFolderPath))
                 {
@@ -56,8 +58,8 @@ namespace draveza.launcher.ActionManagement
                         continue;
                     }
 
-                    // Only the day of year is compared; the year of the folder name plays no part.
-                    if(orderDate.DayOfYear > currentDayOfYear)
+                    // The full date of the folder name is compared with today's date.
+                    if(orderDate.Date > DateTime.Today)
                     {
                         _logger.LogInformation($"Futur order, skip it : {folderName}");
                         continue;
@@ -96,8 +98,14 @@ namespace draveza.launcher.ActionManagement
                 }
 
                 // Runs after every order, whatever the individual action outcomes were.
-                bool isFinished = await _serviceTelemetryController.RunServiceTelemetry();
+                isFinished = await _serviceTelemetryController.RunServiceTelemetry();
                 _logger.LogInformation($"service-telemetry update result : {isFinished}");
+                }
+                catch (Exception e)
+                {
+                    _logger.LogError(e, "Error while updating orders");
+                    isFinished = false;
+                }
 
                 OnUpdateFinishedEvent?.Invoke(isFinished);
             });
