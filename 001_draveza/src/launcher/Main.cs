@@ -333,7 +333,7 @@ namespace draveza.launcher
 
 			// Further reboot requests are ignored while this restart is pending.
 			_reboot.StopListening();
-			await _shutdownTimer.DisposeAsync();
+			if (_shutdownTimer != null) await _shutdownTimer.DisposeAsync();
 			try
 			{
 				var isPaused = await _telemetryClient.IsPaused();
