@@ -47,8 +47,9 @@ namespace draveza.launcher
 
         public async Task<bool> RunServiceTelemetry()
         {
-            _callback = _fileChangeToken.RegisterChangeCallback(OnTelemetryUpdateDone, default);
             _fileProvider.UseActivePolling = true;
+            _fileChangeToken = _fileProvider.Watch(TelemetryUpdateFile);
+            _callback = _fileChangeToken.RegisterChangeCallback(OnTelemetryUpdateDone, default);
 
             return await Task.Run(async () =>
             {
