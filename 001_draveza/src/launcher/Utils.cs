@@ -33,6 +33,8 @@ namespace draveza.launcher
                             {
                                 break;
                             }
+
+                            await Task.Delay(3000, token);
                         }
                         catch (Exception)
                         {
