@@ -119,6 +119,8 @@ namespace desktop.tests
 
             Assert.True(Directory.Exists(folder));
             Assert.Equal(2, RetriesLeft(folder));
+            Assert.True(File.Exists(Path.Combine(folder, "data", Archive)));
+            Assert.Empty(DesktopRoot.Info(root).GetPatches());
         }
 
         [Fact]

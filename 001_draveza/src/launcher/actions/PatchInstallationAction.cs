@@ -128,6 +128,10 @@ namespace draveza.launcher.actions
                 this._logger.LogInformation("Installed patch {ActionId}-{PatchPath}, result = {Result}", data.ActionId, parameters.Path, bSuccess);
 
                 result = bSuccess ? ProcessResult.Success : ProcessResult.Postponed;
+                if (!bSuccess)
+                {
+                    return result;
+                }
 
                 var patchFolderPath = _projectInformation.GetPatchFolder();
 
