@@ -110,6 +110,7 @@ namespace ServiceUI.Components
 					}
 
 					ScopedGUIService.PropertyChanged -= OnScopedGuiPropertyChanged;
+					HardwareChecker.OnMachineHardwareChecked -= HardwareCheckerOnMachineHardwareChecked;
 					ScopedGUIService.DisplayLanguesBtn = false;
 					ScopedGUIService.HideBackButton = false;
 				}
@@ -212,12 +213,19 @@ namespace ServiceUI.Components
 		}
 
 		/// <summary>
-		/// async void is required by the event signature. Exceptions from the switch are not caught
-		/// here.
+		/// async void is required by the event signature. Exceptions from the switch are caught
+		/// and logged here.
 		/// </summary>
 		private async void HardwareCheckerOnMachineHardwareChecked(object sender, MachineUI machine, HardwareInfo hardwareInfo)
 		{
-			await SwitchIntervalCheckingRunningMachinesOnly();
+			try
+			{
+				await SwitchIntervalCheckingRunningMachinesOnly();
+			}
+			catch (Exception e)
+			{
+				Logger.LogError(e, "Error in HardwareCheckerOnMachineHardwareChecked ");
+			}
 		}
 
 		/// <summary>
@@ -279,6 +287,11 @@ namespace ServiceUI.Components
 					if (Context.Machines == null)
 					{
 						Context.Machines = new List<MachineUI>();
+					}
+
+					foreach (var other in Context.Machines.Where(m => m.Type != machineType))
+					{
+						other.PropertyChanged -= MachineOnPropertyChanged;
 					}
 
 					// Replaces the shared list, so later steps see only machines of the chosen
