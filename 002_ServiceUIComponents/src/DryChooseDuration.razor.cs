@@ -80,6 +80,7 @@ namespace ServiceUI.Components
                     // First throws when the name is not among the offered programs, and that ends
                     // on the unavailable page.
                     decimal price = programs.First(p => p.Name == SelectedDuration).Price;
+                    Basket.Addons.Clear();
                     Basket.Addons.Add(new AddonChoice(SelectedDuration, true, price));
 
                     Context.CurrentTransaction.Duration = SelectedDuration;
