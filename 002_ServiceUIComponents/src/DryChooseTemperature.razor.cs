@@ -117,6 +117,7 @@ namespace ServiceUI.Components
             catch (Exception e)
             {
                 Logger.LogError(e, "Unable to choose dry temperature (" + temp + ")");
+                GoToUnavailable();
             }
         }
         
