@@ -14,7 +14,7 @@ namespace ServiceUI.Components.End
 		[Inject]
 		private ILogger<GamesQrCodeBase> Logger { get; set; }
 
-		protected Task Ignore()
+		protected async Task Ignore()
 		{
 			// Clicks that arrive while IsLoading is set are ignored.
 			if (!IsLoading)
@@ -33,7 +33,7 @@ namespace ServiceUI.Components.End
 						};
 					}
 
-					return NavigateToNextStep("Next");
+					await NavigateToNextStep("Next");
 				}
 				catch (System.Exception e)
 				{
@@ -43,13 +43,11 @@ namespace ServiceUI.Components.End
 				}
 				finally
 				{
-					// Runs when the navigation task is returned, not when it finishes.
+					// Runs once the navigation task has finished.
 					IsLoading = false;
 				}
 
 			}
-
-			return Task.CompletedTask;
 		}
 	}
 }
