@@ -10,7 +10,7 @@ namespace ServiceUI.Components.End
 		[Inject]
 		private ILogger<NewsLetterQrCodeBase> Logger { get; set; }
 
-		protected Task Ignore()
+		protected async Task Ignore()
 		{
 			if (!IsLoading)
 			{
@@ -30,8 +30,8 @@ namespace ServiceUI.Components.End
 						};
 					}
 
-					// IsLoading is cleared once this task is returned, before it completes.
-					return NavigateToNextStep("Next");
+					// IsLoading is cleared once navigation completes.
+					await NavigateToNextStep("Next");
 				}
 				catch (System.Exception e)
 				{
@@ -46,7 +46,6 @@ namespace ServiceUI.Components.End
 				}
 
 			}
-			return Task.CompletedTask;
 		}
 	}
 }
