@@ -9,7 +9,7 @@ namespace ServiceUI.Components.End
 		[Inject]
 		private ILogger<OpinionQrCodeBase> Logger { get; set; }
 
-		protected Task Ignore()
+		protected async Task Ignore()
 		{
 
 			try
@@ -23,17 +23,15 @@ namespace ServiceUI.Components.End
 
 				// Skipping the opinion step changes no transaction data. It only advances to the
 				// next step.
-				return NavigateToNextStep("Next");
+				await NavigateToNextStep("Next");
 			}
 			catch (System.Exception e)
 			{
 				Logger.LogError(e, "Unable to ignore Opinion ");
 
-				// A synchronous failure shows the unavailable page and returns a completed task.
+				// A failure shows the unavailable page.
 				GoToUnavailable("Ignore");
 			}
-
-			return Task.CompletedTask;
 		}
 	}
 }
