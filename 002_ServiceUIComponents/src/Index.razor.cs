@@ -280,19 +280,26 @@ namespace ServiceUI.Components
         /// </summary>
         private async void HardwareChecker_OnMachineHardwareCheckedTimer(object sender, ServiceUI.Models.Configuration.MachineUI machine, HardwareInfo hardwareInfo)
         {
-            var machines = await HardwareChecker.GetMachinesAsync();
-            var machinesAvailable = machines?.Where(m => !m.IsInError);
-
-            if (machinesAvailable == null || !machinesAvailable.Any())
+            try
             {
-                Logger.LogError("All machine in error, go to Unavailable");
+                var machines = await HardwareChecker.GetMachinesAsync();
+                var machinesAvailable = machines?.Where(m => !m.IsInError);
 
-                GoToUnavailable();
+                if (machinesAvailable == null || !machinesAvailable.Any())
+                {
+                    Logger.LogError("All machine in error, go to Unavailable");
 
-                return;
+                    GoToUnavailable();
+
+                    return;
+                }
+
+                await HardwareCheckerIntervalController.SetOnlyRunningMachinesToCheckList();
             }
-
-            await HardwareCheckerIntervalController.SetOnlyRunningMachinesToCheckList();
+            catch (Exception e)
+            {
+                Logger.LogError(e, "Error in HardwareChecker_OnMachineHardwareCheckedTimer");
+            }
         }
 
         /// <summary>
