@@ -175,7 +175,7 @@ namespace ServiceUI.Components
                     }
                 }
             }
-            catch (HttpRequestException)
+            catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException)
             {
                 networkAvailable = false;
             }
