@@ -34,6 +34,8 @@ namespace ServiceUI.Components.Start.Index
                 if (disposing)
                 {
                     ScopedGUIService.DisplayLanguesBtn = false;
+                    ScopedGUIService.DisplayCustomerServiceBtn = false;
+                    ScopedGUIService.ShowLogoWashMe = false;
                     ScopedGUIService.HideBackButton = false;
                     ScopedGUIService.IsApplyPadding = true;
                 }
