@@ -113,7 +113,7 @@ namespace ServiceUI.Components.Wash
         /// </summary>
         protected async void ValidateAddons()
         {
-            var programFromSelectedAddons = programs.FirstOrDefault(x => x.AddOns.Count() == Basket.Addons.Count()
+            var programFromSelectedAddons = programs.FirstOrDefault(x => !x.Disabled && x.AddOns.Count() == Basket.Addons.Count()
                              && Basket.Addons.All(y => x.AddOns.Any(z => z.Name == y.Name)));
             if (programFromSelectedAddons != null && programFromSelectedAddons != null)
             {
@@ -168,8 +168,8 @@ namespace ServiceUI.Components.Wash
 
         private void LoadProgramsFromTemperature(string temperature)
         {
-            // Disabled programs stay in the list used for matching but contribute no add-ons to
-            // the choices.
+            // Disabled programs stay in the list, but contribute no add-ons to the choices and are
+            // skipped when matching.
             programs = Basket.Machine.Programs.Where(p => p.Temperature == temperature).ToList();
             var addons = programs.Where(p => !p.Disabled).SelectMany(p => p.AddOns).Distinct().OrderBy(a => a.Order) ;
             // This runs only on the first render, so the choices list is filled once per page
