@@ -234,8 +234,15 @@ namespace ServiceUI.Components
         /// </summary>
         private async void HardwareCheckerOnMachineHardwareChecked(object sender, MachineUI machine, HardwareInfo hardwareInfo)
         {
-            await SwitchIntervalCheckingRunningMachinesOnly();
-            await InvokeAsync(StateHasChanged);
+            try
+            {
+                await SwitchIntervalCheckingRunningMachinesOnly();
+                await InvokeAsync(StateHasChanged);
+            }
+            catch (Exception e)
+            {
+                Logger.LogError(e, "Error in HardwareCheckerOnMachineHardwareChecked ");
+            }
         }
 
         /// <summary>
@@ -259,9 +266,9 @@ namespace ServiceUI.Components
                 // if only one machine no need to display options
                 if (SelectedWeight?.Machines.Count >= 1)
                 {
-                    // Without a given machine, the group's first washer is used here.
-                    // ChooseMachine checks it again and replaces Basket.Machine.
-                    machine ??= SelectedWeight.Machines.FirstOrDefault();
+                    // Without a given machine, the group's first available washer is used here,
+                    // else its first washer. ChooseMachine checks it again and replaces Basket.Machine.
+                    machine ??= SelectedWeight.Machines.FirstOrDefault(m => m.IsMachineAvailable()) ?? SelectedWeight.Machines.FirstOrDefault();
                     if (machine != null)
                     {
                         // Detached before navigating so later availability changes no longer
