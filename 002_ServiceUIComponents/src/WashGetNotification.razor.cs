@@ -71,15 +71,15 @@ namespace ServiceUI.Components
             }
         }
 
-        public Task OnPhoneNumberValidated(string phoneNumber)
+        public async Task OnPhoneNumberValidated(string phoneNumber)
         {
+            // Blocks a second submit while one is in progress.
+            if (IsLoading)
+            {
+                return;
+            }
             try
             {
-                // Blocks a second submit while one is in progress.
-                if (IsLoading)
-                {
-                    return Task.CompletedTask;
-                }
                 IsLoading = true;
 
                 Logger.LogInformation("End WashGetNotification");
@@ -95,7 +95,7 @@ namespace ServiceUI.Components
                 };
 
                 var path = GetMarketingPath();
-                return DisplayMarketingPage && File.Exists(path) ? NavigateToNextStep("NextMarketingPage") : NavigateToNextStep("Next");
+                await (DisplayMarketingPage && File.Exists(path) ? NavigateToNextStep("NextMarketingPage") : NavigateToNextStep("Next"));
             }
             catch (Exception e)
             {
@@ -107,7 +107,6 @@ namespace ServiceUI.Components
             {
                 IsLoading = false;
             }
-            return Task.CompletedTask;
         }
 
         protected void EnterPhoneNumberNotification()
