@@ -163,7 +163,7 @@ namespace ServiceUI.Services.Simulator
             var voucher = Options.Telemetry.BoVouchers.FirstOrDefault(c => c.Code == code);
             // Only the flag is checked; the voucher list is unchanged, so one code can be burned
             // repeatedly.
-            if (voucher.CanBurn == false)
+            if (voucher is null || voucher.CanBurn == false)
             {
                 throw new Exception($"Cannot burn simulator voucher {code}");
             }
