@@ -73,8 +73,8 @@ namespace ServiceUI_interface_tests
             _driver.FindElement(By.Id("optin_no")).Click();
             _driver.FindElement(By.Id("launch_cycle")).Click();
 
-            List<string> result = UITestsFixture.ReadFile(_paymentFile);
             Thread.Sleep(1000);
+            List<string> result = UITestsFixture.ReadFile(_paymentFile);
             Assert.NotNull(result);
             Assert.NotEmpty(result);
             Assert.True(result[0].Equals(amountAndPaymentType));
@@ -95,7 +95,7 @@ namespace ServiceUI_interface_tests
         [InlineData(5, "opened(5.50)-Bill")]
         [InlineData(6, "opened(5.50)-Bill")]
         [InlineData(7, "opened(6.50)-Bill")]
-        [InlineData(8, "opened(6.00)-Bill")]
+        [InlineData(8, "opened(6.50)-Bill")]
         [InlineData(9, "opened(7.50)-Bill")]
         [InlineData(10, "opened(6.00)-Bill")]
         [InlineData(11, "opened(6.50)-Bill")]
@@ -140,8 +140,8 @@ namespace ServiceUI_interface_tests
         [InlineData(5, "opened(5.50)-CreditCard")]
         [InlineData(6, "opened(5.50)-CreditCard")]
         [InlineData(7, "opened(6.50)-CreditCard")]
-        [InlineData(8, "opened(6.00)-CreditCard")]
-        [InlineData(9, "opened(7.00)-CreditCard")]
+        [InlineData(8, "opened(6.50)-CreditCard")]
+        [InlineData(9, "opened(7.50)-CreditCard")]
         [InlineData(10, "opened(6.00)-CreditCard")]
         [InlineData(11, "opened(6.50)-CreditCard")]
         [InlineData(12, "opened(6.50)-CreditCard")]
@@ -378,6 +378,7 @@ namespace ServiceUI_interface_tests
             _driver.FindElement(By.Id("Coin")).Click();
             _driver.FindElement(By.Id("ticket_no")).Click();
             _driver.FindElement(By.Id("optin_no")).Click();
+            _driver.FindElement(By.Id("launch_cycle")).Click();
             // Gives the simulator time to write its entries before the log is read.
             Thread.Sleep(1000);
 
