@@ -121,6 +121,8 @@ namespace ServiceUI_interface_tests
             _driver.FindElement(By.ClassName("back-button")).Click();
             // The main page is recognised only by the "page" class.
             Assert.True(_driver.FindElement(By.ClassName("page")).Displayed, "Main Page not found");
+
+            UITestsFixture.OverloadOldSimulator();
         }
 
 
