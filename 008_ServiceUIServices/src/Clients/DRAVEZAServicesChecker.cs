@@ -79,12 +79,14 @@ namespace ServiceUI.Services.Clients
                     else
                     {
                         logger.LogCritical("Some services doesn't answer to WaitForConnection (" + string.Join(",", connected.Where(c => !c.result.Result).Select(c => c.name)) + ")");
+                        AreServicesAvailable = false;
 
                     }
                 }
                 else
                 {
                     logger.LogCritical("Some services cannot be connected (" + string.Join(",", valid.Where(c => !c.publish).Select(c => c.name)) + ")");
+                    AreServicesAvailable = false;
 
                 }
 
