@@ -111,7 +111,7 @@ namespace ServiceUI.Services.Clients
         /// </summary>
         public async Task AllowTrackingAllMachines()
         {
-            await _HardwareOperationManager.AllowTrackingOperationOnlyRunningMachines();
+            await _HardwareOperationManager.AllowTrackingOperationAllMachines();
             await SetAllMachineToCheckList();
 
         }
