@@ -146,11 +146,11 @@ namespace ServiceUI.Services.Clients
                 {
                     // From this point the machine is running, so later failures are only logged
                     // and nothing is undone.
-                    success = await _hardwareClient.ActivateWasher(order.MachineId.ToString(), program.Id);
+                    success = await _hardwareClient.ActivateWasher(machineId, program.Id);
                 }
                 else
                 {
-                    success = await _hardwareClient.ActivateDryer(order.MachineId.ToString(), program.Id, dryDuration, false);
+                    success = await _hardwareClient.ActivateDryer(machineId, program.Id, dryDuration, false);
                 }
                 if (success)
                 {
@@ -193,7 +193,15 @@ namespace ServiceUI.Services.Clients
 
 
                 // Runs whether or not the order was validated.
-                success = await this.SaveStatistics(args.Order, machine, program, dryDuration);
+                try
+                {
+                    success = await this.SaveStatistics(args.Order, machine, program, dryDuration);
+                }
+                catch (Exception ex)
+                {
+                    _logger.LogError(ex, "Error while saving stat for order {Id}", order.Id);
+                    success = false;
+                }
                 if (!success)
                 {
                     _logger.LogCritical("Cannot save stat for order {Id}", order.Id);
