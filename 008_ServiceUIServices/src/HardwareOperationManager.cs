@@ -90,7 +90,10 @@ public class HardwareOperationManager
                     Logger.LogInformation("Register to machine {MachineId} state change", machine.Id);
                     machine.PropertyChanged += Machine_OnMachineUIStateChanged;
                     // Registering gives each machine a fresh gate and turns its tracking on.
-                    _semaphoreSlimDict[machine.Id] = new ChangeOperation();
+                    lock (_semaphoreSlimDict)
+                    {
+                        _semaphoreSlimDict[machine.Id] = new ChangeOperation();
+                    }
                     RegisterMachineTrackingOperation(machine.Id, true);
                 }
             }
@@ -206,7 +209,14 @@ public class HardwareOperationManager
             bool isRegistered = _machineTrackingOperation[machine.Id];
             if (isRegistered)
             {
-                await OutOperationAvailableMachine(machine);
+                try
+                {
+                    await OutOperationAvailableMachine(machine);
+                }
+                catch (Exception e)
+                {
+                    Logger.LogError(e, "Error when handling hardware check for machine {MachineId}", machine.Id);
+                }
             }
         }
     }
@@ -224,7 +234,7 @@ public class HardwareOperationManager
             var machines = await HardwareChecker.GetMachinesAsync();
             // Machines are switched in parallel. Calls for the same machine still queue on that
             // machine's gate.
-            var tasks = machines.Select(async machine => Task.Run(async () =>
+            var tasks = machines.Select(machine => Task.Run(async () =>
             {
                 await SetOperationMachine(machine, false);
             })).ToArray();
@@ -248,7 +258,7 @@ public class HardwareOperationManager
         {
             Logger.LogInformation("Try to set machine Dryer to Operation mode");
             var machines = await HardwareChecker.GetMachinesAsync();
-            var tasks = machines.Where(m => m.Type == MachineType.Dryer).Select(async machine => Task.Run(async () =>
+            var tasks = machines.Where(m => m.Type == MachineType.Dryer).Select(machine => Task.Run(async () =>
             {
                 
                 bool available  = machine.IsMachineAvailable() && !machine.IsInError;;
@@ -301,7 +311,7 @@ public class HardwareOperationManager
         {
             Logger.LogInformation("Try to set machine to OutOperation mode");
             var machines = await HardwareChecker.GetMachinesAsync();
-            var tasks = machines.Select(async machine => Task.Run(async () =>
+            var tasks = machines.Select(machine => Task.Run(async () =>
             {
                 await OutOperationAvailableMachine(machine);
             })).ToArray();
@@ -385,29 +395,34 @@ public class HardwareOperationManager
                 Logger.LogInformation("Machine {MachineId} is in process allow operation, skip set to non-operation", machine.Id);
                 return false;
             }
-            if(!_semaphoreSlimDict.ContainsKey(machine.Id))
+            ChangeOperation changeOperation;
+            lock (_semaphoreSlimDict)
             {
-                _semaphoreSlimDict[machine.Id] = new ChangeOperation();
+                if(!_semaphoreSlimDict.ContainsKey(machine.Id))
+                {
+                    _semaphoreSlimDict[machine.Id] = new ChangeOperation();
+                }
+                changeOperation = _semaphoreSlimDict[machine.Id];
             }
 
             try
             {
                 // A request still waiting on the hardware is cancelled first, so the newest
                 // request for a machine wins.
-                _semaphoreSlimDict[machine.Id].CancellationTokenSource?.Cancel();
-                _semaphoreSlimDict[machine.Id].CancellationTokenSource?.Dispose();
+                changeOperation.CancellationTokenSource?.Cancel();
+                changeOperation.CancellationTokenSource?.Dispose();
             }
             catch (Exception e)
             {
                 Logger.LogError(e, "Error when cancelling previous operation change for machine {MachineId}", machine.Id);
             }
-            await _semaphoreSlimDict[machine.Id].SemaphoreSlim.WaitAsync();
+            await changeOperation.SemaphoreSlim.WaitAsync();
 
             try
             {
                 var cancellationTokenSource = new CancellationTokenSource();
                 // The source is kept here so that a later call can cancel this request.
-                _semaphoreSlimDict[machine.Id].CancellationTokenSource = cancellationTokenSource;
+                changeOperation.CancellationTokenSource = cancellationTokenSource;
                 bool result = await HardwareClient.SetMachineOutOfOperation(machine.Id, nonOperation, cancellationTokenSource.Token);
                 if (!result)
                 {
@@ -418,7 +433,7 @@ public class HardwareOperationManager
                 cancellationTokenSource.Dispose();
                 // Clearing the field leaves nothing for the next caller to cancel once this
                 // request is done.
-                _semaphoreSlimDict[machine.Id].CancellationTokenSource = null;
+                changeOperation.CancellationTokenSource = null;
                 return result;
             }
             catch (Exception e)
@@ -430,10 +445,10 @@ public class HardwareOperationManager
             }
             finally
             {
-                _semaphoreSlimDict[machine.Id].SemaphoreSlim.Release();
+                changeOperation.SemaphoreSlim.Release();
             }
 
-            return true;
+            return false;
         }
         catch (Exception e)
         {
