@@ -36,6 +36,10 @@ namespace ServiceUI.Services.SleepMode
             {
                 GoToSleepPage();
             }
+            else
+            {
+                _navigation.LocationChanged += NavigationManagerOnLocationChanged;
+            }
             return Task.CompletedTask;
         }
         public bool IsIndexPage(string uri)
