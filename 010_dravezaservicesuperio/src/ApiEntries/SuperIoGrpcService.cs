@@ -98,9 +98,9 @@ namespace draveza.service.superio.ApiEntries
         }
 
         /// <summary>
-        /// Streams input changes until the client cancels. Each wake-up takes at most one change
-        /// from the shared queue, so when several loops listen on the same instance, each change
-        /// goes to only one of them.
+        /// Streams input changes until the client cancels. Each wake-up drains the shared queue,
+        /// and each change is dequeued once, so when several loops listen on the same instance,
+        /// each change goes to only one of them.
         /// </summary>
         public override async Task ListenInputChanged(Empty request, IServerStreamWriter<InputRelayValueMessage> responseStream, ServerCallContext context)
         {
@@ -111,11 +111,12 @@ namespace draveza.service.superio.ApiEntries
                     // Cancellation by the client surfaces here or in WriteAsync as a
                     // TaskCanceledException, which ends the loop through the catch below.
                     await _listenLock.WaitAsync(context.CancellationToken);
-                    var hasNext = _relayChanges.TryDequeue(out var changed);
-                    // A wake-up can find the queue empty or the entry null. Nothing is written
-                    // then, and the loop goes back to waiting.
-                    if (hasNext && changed != null)
+                    // Several signals can merge into one wake-up, so every queued change is taken.
+                    // A null entry is skipped; once the queue is empty the loop goes back to waiting.
+                    while (_relayChanges.TryDequeue(out var changed))
                     {
+                        if (changed == null)
+                            continue;
                         // Only the SW and SWGND names convert. Any other relay name throws here,
                         // and since only TaskCanceledException is caught, the stream call then
                         // ends with an error.
