@@ -31,9 +31,11 @@ namespace draveza.toolkit.Notifier
 
                 var tcs = new TaskCompletionSource<bool>();
 
-                token.Register(() => SetCanceled());
+                var entry = new TaskEntry(tcs, token);
+                m_waits.Enqueue(entry);
 
-                m_waits.Enqueue(new TaskEntry(tcs, token));
+                var registration = token.Register(() => CancelWaiter(entry));
+                tcs.Task.ContinueWith(_ => registration.Dispose(), TaskContinuationOptions.ExecuteSynchronously);
                 
                 return tcs.Task;
             }
@@ -59,6 +61,31 @@ namespace draveza.toolkit.Notifier
             toRelease?.Task.SetResult(true);
         }
 
+
+        private void CancelWaiter(TaskEntry entry)
+        {
+            bool removed = false;
+            lock (m_waits)
+            {
+                int count = m_waits.Count;
+                for (int i = 0; i < count; i++)
+                {
+                    var queued = m_waits.Dequeue();
+                    if (ReferenceEquals(queued, entry))
+                    {
+                        removed = true;
+                    }
+                    else
+                    {
+                        m_waits.Enqueue(queued);
+                    }
+                }
+            }
+            if (removed)
+            {
+                entry.Task.TrySetCanceled(entry.CancellationToken);
+            }
+        }
 
         private void SetCanceled()
         {
