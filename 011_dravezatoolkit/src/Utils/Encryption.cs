@@ -55,7 +55,7 @@ namespace draveza.toolkit.Utils
             FileStream fsIn = new FileStream(fileIn,
               FileMode.Open, FileAccess.Read);
             FileStream fsOut = new FileStream(fileOut,
-              FileMode.OpenOrCreate, FileAccess.Write);
+              FileMode.Create, FileAccess.Write);
 
             // The same password gives the same key and IV here as in the file Decrypt, which is
             // what makes the pair reversible.
@@ -134,7 +134,7 @@ namespace draveza.toolkit.Utils
             FileStream fsIn = new FileStream(fileIn,
               FileMode.Open, FileAccess.Read);
             FileStream fsOut = new FileStream(fileOut,
-              FileMode.OpenOrCreate, FileAccess.Write);
+              FileMode.Create, FileAccess.Write);
 
             PasswordDeriveBytes pdb = new PasswordDeriveBytes(Password,
                 new byte[] {0x00, 0x00, 0x00, 0x00, 0x00, 0x00,
