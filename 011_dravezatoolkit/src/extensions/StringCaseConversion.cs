@@ -31,6 +31,6 @@ public static class StringCaseConversion
     {
         // Only the first character is upper-cased, using the invariant culture. For example,
         // "portName" gives "PortName".
-        return str == null ? null : $"{char.ToUpperInvariant(str[0])}{str[1..]}";
+        return string.IsNullOrEmpty(str) ? str : $"{char.ToUpperInvariant(str[0])}{str[1..]}";
     }
 }
