@@ -72,8 +72,8 @@ namespace Repair
                     _logger.LogError("Impossible de modifier les fichiers programmes !");
                     Environment.ExitCode = -5;
                 }
-                // The off-peak file is processed whatever the peak result, and its exit code
-                // replaces the one set above.
+                // The off-peak file is processed whatever the peak result; a peak failure
+                // is kept in the exit code even when the off-peak file is saved.
                 program = Deserialize(_path.Path + Program.MidlePath + "/programs-offpeak.json");
                 program.Machines = program.Machines.OrderByDescending(m => m.Id)
                                           .ToList();
@@ -91,7 +91,7 @@ namespace Repair
                 {
                     _logger.LogInformation("Enregistrement des fichiers programmes");
                     Serialize(_path.Path + Program.MidlePath + "/programs-offpeak.json", program);
-                    Environment.ExitCode = 0;
+                    Environment.ExitCode = Environment.ExitCode == -5 ? -5 : 0;
                 }
                 else
                 {

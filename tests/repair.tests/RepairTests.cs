@@ -64,6 +64,17 @@ namespace repair.tests
         }
 
         [Fact]
+        public void APeakFileLeftAloneKeepsTheFailureCodeWhenTheOffPeakFileIsSaved()
+        {
+            var peak = Write("programs-peak.json", ToRepair.Replace("BottleBlower", "Dryer"));
+            var offPeak = Write("programs-offpeak.json", ToRepair);
+
+            Assert.Equal(-5, Run());
+            Assert.Equal(ToRepair.Replace("BottleBlower", "Dryer"), System.IO.File.ReadAllText(peak));
+            Assert.NotEqual(ToRepair, System.IO.File.ReadAllText(offPeak));
+        }
+
+        [Fact]
         public void TheSampleFilesHaveNoBottleBlowerAndAreLeftAlone()
         {
             var sample = AppContext.BaseDirectory;
