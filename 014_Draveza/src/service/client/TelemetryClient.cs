@@ -28,6 +28,7 @@ namespace draveza.service.client
         /// CheckConnection starts one.
         /// </summary>
         private CancellationTokenSource _tokenOrderCreated;
+        private readonly object _listenLock = new object();
         private bool disposedValue;
 
         public event OnRemoteOrderCreated RemoteOrderCreated;
@@ -84,11 +85,14 @@ namespace draveza.service.client
             try
             {
                 // The listener is started or restarted here, before IsAlive is known. After a
-                // stream ends or fails, the next call on this client reopens it. The field is only
-                // set inside the background task, so it can still be null briefly after this call.
-                if(_tokenOrderCreated == null)
+                // stream ends or fails, the next call on this client reopens it. The field is set
+                // under the lock before the background task starts, so only one listener runs.
+                lock (_listenLock)
                 {
-                    ListenOrderCreated();
+                    if(_tokenOrderCreated == null)
+                    {
+                        ListenOrderCreated();
+                    }
                 }
                 
                 var response = await _client.IsAliveAsync(new Empty(), cancellationToken: token);
@@ -282,6 +286,12 @@ namespace draveza.service.client
 
         private void ListenOrderCreated()
         {
+            // Any earlier stream is cancelled before its source is replaced, so this path
+            // keeps one listener at a time.
+            CancelListenOrder();
+            var source = new CancellationTokenSource();
+            _tokenOrderCreated = source;
+
             // Fire-and-forget on the thread pool, so the caller returns at once and never sees the
             // stream's exceptions.
             Task.Run(async () =>
@@ -289,12 +299,8 @@ namespace draveza.service.client
                 try
                 {
                     _logger.Debug("ListenOrderCreated");
-                    // Any earlier stream is cancelled before its source is replaced, so this path
-                    // keeps one listener at a time.
-                    CancelListenOrder();
-                    _tokenOrderCreated = new CancellationTokenSource();
 
-                    var token = _tokenOrderCreated.Token;
+                    var token = source.Token;
 
                     using var stream = _client.ListenRemoteOrder(new Empty(), cancellationToken: token);
 
@@ -318,7 +324,8 @@ namespace draveza.service.client
                 finally
                 {
                     // Clearing the source lets the next CheckConnection start a fresh listener.
-                    CancelListenOrder();
+                    source.Cancel();
+                    Interlocked.CompareExchange(ref _tokenOrderCreated, null, source);
                 }
             });
         }
