@@ -286,8 +286,8 @@ namespace draveza.service.client
                 _logger.Debug("ActivateCoinAcceptor -CheckConnection OK");
                
                 // Listening is set up before the board is asked to switch the acceptor, while
-                // ActivateBillValidator does it after the reply. Each call with on starts one more
-                // stream.
+                // ActivateBillValidator does it after the reply. Each call with on replaces the
+                // running stream.
                 if(on)
                     ListenMoneyInsertion();
                 else
@@ -345,15 +345,17 @@ namespace draveza.service.client
             // The stream is read on a thread-pool task that nobody awaits, so this returns at
             // once. Events fire on that thread. Exceptions from the stream stay inside the task
             // and never reach the Activate caller.
+            _tokenMoneyInsertion?.Cancel();
+            var source = new CancellationTokenSource();
+            _tokenMoneyInsertion = source;
             var t = Task.Run(
                 async () =>
                 {
                     var call = _client.ListenMoneyInserted(new Google.Protobuf.WellKnownTypes.Empty());
 
-                    // Each new listen replaces the source, so a later stop cancels only the stream
-                    // started most recently.
-                    _tokenMoneyInsertion = new CancellationTokenSource();
-                    CancellationToken token = _tokenMoneyInsertion.Token;
+                    // Each new listen cancels and replaces the source, so only the stream started
+                    // most recently keeps running.
+                    CancellationToken token = source.Token;
                     await foreach (var m in call.ResponseStream.AsAsyncEnumerable(token))
                     {
                         // A device id containing "coin" in any letter case raises the coin event.
@@ -371,6 +373,11 @@ namespace draveza.service.client
                         }
                     }
                 });
+            t.ContinueWith(task =>
+            {
+                if (!source.IsCancellationRequested)
+                    _logger.Error(task.Exception, "Money insertion listening ended on an error");
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         private void StopListeningMoneyInsertion()
