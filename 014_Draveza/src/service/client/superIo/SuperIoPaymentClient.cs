@@ -30,8 +30,9 @@ namespace draveza.service.client.superIo
         private CancellationTokenSource? _listenPaymentRefused;
 
         /// <summary>
-        /// Each reset event is set once per item enqueued in its matching queue. A waiter is
-        /// released by the event and then takes one item from the queue.
+        /// Each reset event is set for each item enqueued in its matching queue, and again by a
+        /// waiter that leaves items behind. A waiter is released by the event and then takes one
+        /// item from the queue.
         /// </summary>
         private readonly AsyncAutoResetEvent _moneyInsertedResetEvent = new();
         private readonly AsyncAutoResetEvent _koResetEvent = new();
@@ -129,6 +130,11 @@ namespace draveza.service.client.superIo
         {
             await this._moneyInsertedResetEvent.WaitAsync(token);
             this._moneyInsertedEvents.TryDequeue(out MoneyInsertedEvent? ev);
+            if (!this._moneyInsertedEvents.IsEmpty)
+            {
+                this._moneyInsertedResetEvent.Set();
+            }
+
             return ev;
         }
 
