@@ -20,9 +20,9 @@ namespace ServiceUI.Models.Configuration
         {
             if (type == MachineType.Washer)
             {
-                return this.Price + this.AddOns.Sum(a => a.Price);
+                return this.Price + (this.AddOns?.Sum(a => a.Price) ?? decimal.Zero);
             }
-            return this.Price + (this.AddOns.FirstOrDefault()?.Price ?? decimal.Zero);
+            return this.Price + (this.AddOns?.FirstOrDefault()?.Price ?? decimal.Zero);
         }
         public ProgramUI(draveza.model.configuration.Machines.Program prg)
         {
