@@ -51,7 +51,8 @@ namespace ServiceUI.Models
                     && !string.IsNullOrWhiteSpace(_configurationFilePath))
                 {
                     filePath = _configurationFilePath;
-                    if (!System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(filePath)))
+                    if (!string.IsNullOrEmpty(System.IO.Path.GetDirectoryName(filePath))
+                        && !System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(filePath)))
                     {
                         System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(filePath));
                     }
