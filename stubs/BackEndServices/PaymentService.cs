@@ -1,5 +1,5 @@
 // Stand-in for the payment service (ServicePayment; its base is 014's committed
-// src/Services/ServicePayment.2.cs), which drives the card terminal and the coin and bill
+// src/Services/ServicePaymentGrpc.cs), which drives the card terminal and the coin and bill
 // acceptors: not part of this repository. Its devices are those of its settings. An opened
 // session takes the amount asked (a resumed one, what the amount asked exceeds what the session
 // holds) as a customer would pay it, by card at once, in cash one coin of 1.00 at a time (the rest
