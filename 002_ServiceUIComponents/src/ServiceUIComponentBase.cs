@@ -155,7 +155,7 @@ namespace ServiceUI.Components
                 Context.NbRefresh = Math.Max(0, Context.NbRefresh - 1);
             }
 
-            await JSRuntime.InvokeVoidAsync("goBack").AsTask();;
+            await JSRuntime.InvokeVoidAsync("goBack");
         }
 
         protected virtual async Task BackPreviousPage(bool byPassDoubleTouchProtection = false)

@@ -261,7 +261,7 @@ public class HardwareOperationManager
             var tasks = machines.Where(m => m.Type == MachineType.Dryer).Select(machine => Task.Run(async () =>
             {
                 
-                bool available  = machine.IsMachineAvailable() && !machine.IsInError;;
+                bool available  = machine.IsMachineAvailable() && !machine.IsInError;
                 
                 int dryerMaxTime = 80;
 
@@ -464,7 +464,7 @@ public class HardwareOperationManager
     /// </summary>
     public async Task<bool> OutOperationAvailableMachine(MachineUI machine)
     {
-        bool available = machine.IsMachineAvailable() && !machine.IsInError;;
+        bool available = machine.IsMachineAvailable() && !machine.IsInError;
                 
         int dryerMaxTime = 80;
 

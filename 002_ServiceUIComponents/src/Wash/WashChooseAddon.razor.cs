@@ -115,7 +115,7 @@ namespace ServiceUI.Components.Wash
         {
             var programFromSelectedAddons = programs.FirstOrDefault(x => !x.Disabled && x.AddOns.Count() == Basket.Addons.Count()
                              && Basket.Addons.All(y => x.AddOns.Any(z => z.Name == y.Name)));
-            if (programFromSelectedAddons != null && programFromSelectedAddons != null)
+            if (programFromSelectedAddons != null)
             {
                 Basket.Program = programFromSelectedAddons;
                 SaveProgramInfoInTransaction(programFromSelectedAddons);
