@@ -5,6 +5,8 @@ using System.Threading.Tasks;
 using draveza.model.SuperIo;
 using draveza.service.client.lifeCycleManager;
 using draveza.service.client.superIo;
+using draveza.service.superio.Infrastructure.Payments.MarsCf330;
+using draveza.service.superio.Services.Payment.MarsCf330;
 using draveza.services.client;
 using Draveza.Protos.CustomTypes;
 using Draveza.Services;
@@ -84,10 +86,37 @@ namespace superio.tests
 
             await client.OpenAsync(Coin, 3m);
             Assert.True(await client.SuspendAsync(Coin));
+            Assert.True(await client.ResumeAsync(Coin, 2m));
+            Assert.True(await client.SuspendAsync(Coin));
+            // Both refusals reach the client before it waits; each is delivered.
+            await Task.Delay(500);
+            Assert.Equal(new PaymentRefusedEvent(Coin, 0), await client.WaitPaymentRefusedAsync(Within(10)));
             Assert.Equal(new PaymentRefusedEvent(Coin, 0), await client.WaitPaymentRefusedAsync(Within(10)));
 
             Assert.True(await client.ResumeAsync(Coin, 1.2m));
             Assert.Equal(new MoneyInsertedEvent(Coin, 1.2m), await client.WaitMoneyInsertedAsync(Within(10)));
+        }
+
+        [Fact]
+        public async Task CoinAcceptorDeliversEveryEventRaisedBeforeItIsAwaited()
+        {
+            using var acceptor = new CoinAcceptorMarsWrapper(new FakeCF330LowLevelWrapper());
+            await acceptor.InitializeAsync();
+
+            await acceptor.OpenAsync(1m);
+            await acceptor.CloseAsync();
+            await acceptor.OpenAsync(2m);
+            await acceptor.CloseAsync();
+            Assert.NotNull(await acceptor.WaitKoAsync(Within(5)));
+            Assert.NotNull(await acceptor.WaitKoAsync(Within(5)));
+
+            // The stand-in takes each session's amount 2 s after it is opened.
+            await acceptor.OpenAsync(1m);
+            await Task.Delay(2500);
+            await acceptor.OpenAsync(2m);
+            await Task.Delay(2500);
+            Assert.Equal(1m, (await acceptor.WaitForMoneyInsertionAsync(Within(5))).Amount);
+            Assert.Equal(2m, (await acceptor.WaitForMoneyInsertionAsync(Within(5))).Amount);
         }
 
         [Theory]

@@ -179,6 +179,11 @@ namespace draveza.service.superio.Services.Payment.MarsCf330
             // The queue can be empty when the wait returns, which leaves a null result. The listen
             // loop skips nulls.
             _cashingDoneEvents.TryDequeue(out var cashingDoneEventArgs);
+            // Events raised before this wait share one signal: it is given again for those left.
+            if (!_cashingDoneEvents.IsEmpty)
+            {
+                _moneyInsertedResetEvent.Set();
+            }
 
             return cashingDoneEventArgs;
         }
@@ -202,6 +207,10 @@ namespace draveza.service.superio.Services.Payment.MarsCf330
         {
             await _koResetEvent.WaitAsync(token);
             _koEvents.TryDequeue(out var koEventArgs);
+            if (!_koEvents.IsEmpty)
+            {
+                _koResetEvent.Set();
+            }
 
             return koEventArgs;
         }

@@ -142,6 +142,11 @@ namespace draveza.service.client.superIo
         {
             await this._koResetEvent.WaitAsync(token);
             this._koEvents.TryDequeue(out PaymentRefusedEvent? ev);
+            if (!this._koEvents.IsEmpty)
+            {
+                this._koResetEvent.Set();
+            }
+
             return ev;
         }
 
