@@ -4,12 +4,14 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using draveza.model.configuration.ui;
 using draveza.model.Payment;
 using draveza.service.client;
 using draveza.toolkit.configuration;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Options;
 using ServiceUI.Models.Configuration;
 using ServiceUI.Services;
 using ServiceUI.Services.Clients;
@@ -24,6 +26,7 @@ namespace ServiceUI.Components
         [Inject] private IVoucherProvider VoucherProvider { get; set; }
         [Inject] private IPaymentConfiguration PaymentConfigurationService { get; set; }
         [Inject] private IStatisticsClient StatisticsClient { get; set; }
+        [Inject] private IOptions<SystemSettings> SystemOptions { get; set; }
 
         protected IList<AddOn> BasketAddons { get; private set; } = new List<AddOn>();
         protected IList<Models.Payment.PaymentMeanVM> PaymentMeanVMs { get; } = new List<Models.Payment.PaymentMeanVM>();
@@ -886,8 +889,8 @@ namespace ServiceUI.Components
         /// <returns></returns>
         protected async Task KeyDown(KeyboardEventArgs e)
         {
-            // Ctrl for free payment simulating
-            if (e.Key.Equals("Control"))
+            // Ctrl for free payment simulating, on a kiosk set up as a simulator only
+            if (e.Key.Equals("Control") && SystemOptions.Value.IsSimulator)
             {
                 var paymentTypes = EPaymentType.Free;
                 Logger.LogInformation("{Key} key pressed : payment by {Type}", e.Key, paymentTypes);

@@ -109,6 +109,9 @@ namespace kiosk.tests
 
             browser.ClickText(".payment-mean-btn", "Carte bancaire");
             browser.WaitForPath("/payment");
+            browser.Find(".draveza-btn");
+            // The Control key pays nothing on a kiosk set up as a simulator only.
+            new OpenQA.Selenium.Interactions.Actions(browser.Driver).SendKeys(OpenQA.Selenium.Keys.Control).Perform();
             browser.ClickText(".draveza-btn", "Payer");
             browser.WaitForText("Insérez ou présentez votre carte");
             browser.Screenshot("payment-card-popup");
