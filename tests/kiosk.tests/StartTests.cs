@@ -43,6 +43,18 @@ namespace kiosk.tests
         }
 
         [Fact]
+        public void HomePageShowsTheShortCycleWhenTheConfiguredOrderShowsNothing()
+        {
+            // The only screen of the order is switched off.
+            using var kiosk = new Kiosk(new Dictionary<string, string> { ["UiConfiguration__DisplayATLOrder__0"] = "Hotline", ["UiConfiguration__DisplayHotline"] = "false" });
+            using var browser = new Browser();
+            browser.Open();
+            browser.Find(".index-short-cycle-content");
+            browser.Click(".index-content");
+            browser.WaitForPath("/choosemainservice");
+        }
+
+        [Fact]
         public void TermsHeavyDutyAndTeldazoPagesComeFirstWhenConfigured()
         {
             using var kiosk = new Kiosk(new Dictionary<string, string>

@@ -90,8 +90,7 @@ namespace ServiceUI.Services.Index
             else // do the default behavior
             {
                 // Without an explicit order, ShortCycle is always added, so this list is never
-                // empty. A configured order can filter down to nothing, which makes every timer
-                // tick throw.
+                // empty.
                 if (_uiConfiguration.DisplayHotline) list.Add(IndexView.Hotline);
                 list.Add(IndexView.ShortCycle);
                 if (_uiConfiguration.DisplaySmsNotif) list.Add(IndexView.SmsNotif);
@@ -134,6 +133,9 @@ namespace ServiceUI.Services.Index
                 ListView = list;
             }
 
+            // A configured order that filters down to nothing shows ShortCycle, as the default does.
+            if (ListView.Count == 0) ListView = new List<IndexView> { IndexView.ShortCycle };
+
             // We create the timer to change view automatically
             _timer = new System.Threading.Timer(x => { this.CurrentView = GetCurrentView(); }, null, 0, _systemSettings.Value.CarouselDelay * timeFactor);
         }
@@ -141,7 +143,7 @@ namespace ServiceUI.Services.Index
         /// <summary>
         /// Returns the view at currentIndex and then advances. The index is wrapped before reading,
         /// so after the last view it sits at Count until the next tick resets it to 0. This runs on
-        /// the timer callback, and nothing in this class catches the empty-list exception.
+        /// the timer callback; the constructor never leaves the list empty.
         /// </summary>
         private IndexView GetCurrentView()
         {
