@@ -299,6 +299,8 @@ namespace ServiceUI.Components
                         catch (Exception ex)
                         {
                             Logger.LogError(ex, "Unable to close current payment session, going to unavailable");
+                            GoToUnavailable();
+                            return;
                         }
                     }
                 }
