@@ -862,6 +862,8 @@ namespace ServiceUI.Components
             {
                 Logger.LogError(e, "Unable to validate promo code");
                 promoCodeServiceUnvalable = true;
+                // IgnorePromoCode does nothing while loading.
+                IsLoading = false;
                 await IgnorePromoCode();
             }
             finally
