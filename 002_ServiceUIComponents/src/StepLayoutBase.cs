@@ -424,13 +424,17 @@ namespace ServiceUI.Components
 
                     if (e.PropertyName.Equals("IsTimeoutEnabled"))
                     {
-                        // ResetTimer is called only when the running state and the
+                        // The timer is started or stopped only when the running state and the
                         // IsTimeoutEnabled flag disagree.
                         var mustStart = !TimerService.IsTimerRunning() && ScopedGUIService.IsTimeoutEnabled;
                         var mustStop = TimerService.IsTimerRunning() && !ScopedGUIService.IsTimeoutEnabled;
-                        if (mustStart || mustStop)
+                        if (mustStart)
                         {
                             ResetTimer();
+                        }
+                        if (mustStop)
+                        {
+                            TimerService.Dispose();
                         }
                     }
                 }
